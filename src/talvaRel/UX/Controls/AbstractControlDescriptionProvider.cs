@@ -1,0 +1,27 @@
+using System;
+using System.ComponentModel;
+
+namespace talvaRel.UX.Controls
+{
+	/// <summary>
+	/// Reports TBase as both reflection type and creation type for TAbstract, and passes every
+	/// other type to the default provider.
+	/// </summary>
+	public class AbstractControlDescriptionProvider<TAbstract, TBase> : TypeDescriptionProvider
+	{
+		public AbstractControlDescriptionProvider() : base(TypeDescriptor.GetProvider(typeof(TAbstract))) { }
+
+		public override Type GetReflectionType(Type objectType, object instance) {
+			if (objectType == typeof(TAbstract))
+				return typeof(TBase);
+			return base.GetReflectionType(objectType, instance);
+		}
+
+		public override object CreateInstance(IServiceProvider provider, Type objectType, Type[] argTypes, object[] args) {
+			if (objectType == typeof(TAbstract))
+				objectType = typeof(TBase);
+			return base.CreateInstance(provider, objectType, argTypes, args);
+		}
+	}
+
+}
