@@ -386,7 +386,7 @@ namespace Globals
 
     public static class Flags
     {
-        public static bool ConfirmClose = false;
+        public static bool ConfirmClose = true;
         public static bool CloseAllMode = false;
     }
 }

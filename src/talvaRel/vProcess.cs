@@ -260,7 +260,7 @@ namespace talvaRel
                     dlg.Title = "Open" + menuname;
                     dlg.Content.Text = "Would you like to pull the " + menuname + " into DALSAFEN?";
                     // Answering No returns without adding a tab or starting anything.
-                    if (dlg.Show() == (int)Diagram.DialogResult.No) return;
+                    if (dlg.Show() == (int)DialogResult.No) return;
 
                     docmanager.AddDocument(doc);                // add a new document object for this menuname item
                     processHandle = oldproc.MainWindowHandle;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using talvaRel.Classes.Drawing;
-using talvaRel.Classes.Workspace;
 using talvaRel.Model;
 
 namespace talvaRel.BLL {

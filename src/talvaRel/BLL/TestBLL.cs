@@ -1,6 +1,5 @@
 using System;
 using talvaRel.Model;
-using vBuilder;
 using System.Linq;
 
 namespace talvaRel.BLL
@@ -421,7 +420,7 @@ namespace talvaRel.BLL
                 systemName,
                 "treeview-variable",
                 Globals.TreeviewMenuNames.VariableMenu,
-                (int)Globals.IconType.Variable);
+                (int)Globals.Images.TreeviewImageIndex.Variable);
         }
 
         /// <summary>

@@ -17,7 +17,6 @@ using MindFusion.Diagramming.WinForms;
 using Nevron.UI.WinForm.Controls;
 using talvaRel.UX.Forms;
 using talvaRel.BLL;
-using talvaRel.BLL.Interface;
 using talvaRel.Classes.Drawing;
 
 namespace talvaRel.Classes

@@ -28,12 +28,10 @@ using talvaRel.Classes.Drawing;
 using talvaRel.Classes.Node;
 using talvaRel.BLL;
 using talvaRel.Model;
-using talvaRel.BLL.Interface;
 using talvaRel.Classes.Tree;
 using talvaRel.Engines;
 using talvaRel.Classes;
 
-using talvaRel.Run;
 using Nevron.UI.WinForm.Docking;
 
 
@@ -274,7 +272,7 @@ namespace talvaRel.Events
                             if (f != null )
                             {
                                 dtoFunction dFunction = new dtoFunction(f);
-                                DrawingTab tab = new DrawingTab(ref dFunction);
+                                DrawingTab tab = new DrawingTab(ref dFunction, false);
                                 Globals.Active.DocumentManager.AddDocument(tab);
                             }
                         }
@@ -545,7 +543,7 @@ namespace talvaRel.Events
                     // A new drawing function opens its own tab, then focus goes back to the tab
                     // the drop landed on.
                     NUIDocument doc = Globals.Active.DocumentManager.ActiveDocument;
-                    DrawingTab tab = new DrawingTab(ref dFunction);
+                    DrawingTab tab = new DrawingTab(ref dFunction, false);
                     Globals.Active.DocumentManager.AddDocument(tab);
 
                     Globals.Active.DocumentManager.ActiveDocument = doc;
@@ -573,7 +571,7 @@ namespace talvaRel.Events
                         if (Globals.Active.DocumentManager.ActiveDocument != null && Globals.Active.DocumentManager.ActiveDocument.Tag.ToString() == guid)
                         {
                             String m = _T("Can not add a function to itself");
-                            form_TaskDialog frm = new form_TaskDialog(m, m, 400, TaskDialogButtons.Ok);
+                            form_TaskDialog frm = new form_TaskDialog(m, m, 400, TaskDialogButtons.OK);
                             frm.Show();
                             frm.Dispose();
                             return;

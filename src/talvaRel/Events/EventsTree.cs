@@ -15,7 +15,6 @@ using talvaRel.Classes.Drawing;
 using talvaRel.Classes.Manager;
 using talvaRel.Classes.Node;
 using talvaRel.Classes.Tree;
-using talvaRel.Classes.Utility;
 using talvaRel.Model;
 using talvaRel.UX.Controls;
 using talvaRel.UX.Forms;
@@ -1065,7 +1064,7 @@ namespace talvaRel.Events
 					{
 						var cmd = sender as CommandContext;
 						cmd.Properties.Text = dialog.FlagName;
-						cmd.Properties.ImageIndex = new Language().GetIndex(dialog.DtoLanguage.Name);
+						cmd.Properties.ImageIndex = new talvaRel.BLL.Language().GetIndex(dialog.DtoLanguage.Name);
 						cmd.UpdateText();
 					}
 					var translate = _T("Restart DALSAFEN to apply all language settings");

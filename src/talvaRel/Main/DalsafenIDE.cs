@@ -20,13 +20,10 @@ using MindFusion.Diagramming.WinForms;
 using talvaRel.BLL;
 using talvaRel.BLL.Engines;
 using talvaRel.Classes.Tree;
-using talvaRel.Commands;
 using talvaRel.Events;
-using talvaRel.Factory;
 using talvaRel.Model;
 using talvaRel.Resources;
 using talvaRel.UX.Controls;
-using talvaRel.UX.Controls.TabWindow;
 
 namespace talvaRel.Main {
 
@@ -257,7 +254,7 @@ namespace talvaRel.Main {
                     talvaRel.BLL.vRegistry.SetFirst();
                 }
                 else {
-                    int n = talvaRel.BLL.vRegistry.GetCount();
+                    string n = talvaRel.BLL.vRegistry.GetCount();
                 }
                 talvaRel.BLL.Options opt = new talvaRel.BLL.Options();
                 dtoOption dO = opt.Get("NumStarts");

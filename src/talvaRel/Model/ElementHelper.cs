@@ -7,9 +7,7 @@ using System.Windows.Forms;
 
 using System.Collections.Generic;
 using talvaRel.BLL;
-using ws.winx.controls.designers.propertygrid;
 using System.Data.OleDb;
-using ws.winx.csharp.codedom;
 using MindFusion.Diagramming.WinForms;
 
 namespace talvaRel.Model

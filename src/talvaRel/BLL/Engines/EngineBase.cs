@@ -1,5 +1,4 @@
 using System;
-using talvaRel.vClient.Client;
 
 
 namespace talvaRel.BLL.Engines

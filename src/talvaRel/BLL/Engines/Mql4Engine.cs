@@ -5,7 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using System.Windows.Forms;
-using talvaRel.ATF.Utility;
 using talvaRel.BLL.Engines.Mql4;
 using talvaRel.Model;
 #endregion //Header UsingStatements

@@ -3,8 +3,6 @@ using System.IO;
 using System.Collections;
 using System.Xml;
 using System.Collections.Generic;
-using talvaRel.vClient.Client;
-using talvaRel.Client;
 
 namespace talvaRel.BLL.Engines
 {

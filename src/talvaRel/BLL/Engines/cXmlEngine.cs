@@ -22,7 +22,7 @@ namespace talvaRel.BLL.Engines
 
         public string GetXml(dtoFunction dtoFunc)
         {
-            Log(DateTime.Now, _T("Start XML") + ": " + dtoFunc.Name, log:false, append:false);
+            Log(DateTime.Now, _T("Start XML") + ": " + dtoFunc.Name, false, false);
 
             Diagram lDiag = new Diagram();
             // The drawing is decoded as ASCII, so any byte above 127 turns into '?' before the
@@ -59,7 +59,7 @@ namespace talvaRel.BLL.Engines
             }
             catch (Exception e) { Log(e); }
 
-            Log(DateTime.Now, _T("End Xml") + ": " + dtoFunc.Name, log: false, append: false);
+            Log(DateTime.Now, _T("End Xml") + ": " + dtoFunc.Name, false, false);
       
             return xml.ToString();
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Globals;
-using talvaRel.BLL.Dal;
 
 namespace talvaRel.BLL.Enum
 {

@@ -546,7 +546,7 @@ namespace talvaRel.Classes.Node
                                                 x.DisplayInfoes.Clear();
                                                 x.DisplayInfoes = dtoVar.DisplayInfoes.ToList().ConvertAll(displayinfo => new DisplayInfo().Set(displayinfo, false));
                                                 x.Messages.Clear();
-                                                x.Messages = dtoVar.Messages.ToList().ConvertAll(message => new Message().Set(message, false));
+                                                x.Messages = dtoVar.Messages.ToList().ConvertAll(message => new talvaRel.Model.Message().Set(message, false));
                                                 // Offset and Tag are owned sub-entities; a sibling
                                                 // without them is left without them rather than
                                                 // gaining new ones here.
@@ -569,7 +569,7 @@ namespace talvaRel.Classes.Node
                                                 x.NVPs.Clear();
                                                 x.NVPs = dtoVar.NVPs.ToList().ConvertAll(nvp => new NVP().Set(nvp, false));
                                                 x.Managers.Clear();
-                                                x.Managers = dtoVar.Managers.ToList().ConvertAll(manager => new Manager().Set(manager, false));
+                                                x.Managers = dtoVar.Managers.ToList().ConvertAll(manager => new talvaRel.Model.Manager().Set(manager, false));
                                                 x.Conditions.Clear();
                                                 x.Conditions = dtoVar.Conditions.ToList().ConvertAll(condition => new Condition().Set(condition, false));
                                             }

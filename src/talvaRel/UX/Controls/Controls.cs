@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using talvaRel.UX.Helpers;
 
 namespace talvaRel.UX.Controls
 {
@@ -334,7 +333,7 @@ namespace talvaRel.UX.Controls
         Nevron.UI.WinForm.Controls.NCommand cmd = new Nevron.UI.WinForm.Controls.NCommand();
         cmd.Properties.Text = _T("Save"); ;
         cmd.Properties.TooltipText = _T("Save");
-        cmd.Properties.ImageList = Globals.Images.Get("save");
+        cmd.Properties.ImageList = Globals.Images.Get(new[] { "save" });
         cmd.Properties.ImageIndex = 0;
         this.m_obDone.Commands.Add(cmd);
       }

@@ -8,8 +8,6 @@ using Nevron.UI.WinForm.Controls;
 
 using talvaRel;
 using talvaRel.Model;
-using talvaRel.Utilities;
-using talvaRel.DataAccess;
 
 namespace talvaRel.UX.Controls
 {

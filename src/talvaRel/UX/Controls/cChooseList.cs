@@ -57,9 +57,9 @@ namespace talvaRel.UX.Controls
             // row.
             this.m_listView.BeginUpdate();
             this.m_listView.ShowItemToolTips = true;
-            this.m_listView.SmallImageList = Globals.Images.Get(
+            this.m_listView.SmallImageList = Globals.Images.Get(new[] {
                         "choose"
-                    );
+                    });
 
             this.m_listView.MultiSelect = false;
             this.m_listView.FullRowSelect = true;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using talvaRel.BLL;
 using talvaRel.UX.Factories;
 using talvaRel.UX.Forms;
-using talvaRel.UX.Helpers;
 
 namespace talvaRel.UX.Controls
 {
@@ -310,7 +309,7 @@ namespace talvaRel.UX.Controls
             try
             {
                 cParameterCustomIndicator pBase =
-                    new cParameterCustomIndicator( variable, m_listBuilder, index, useMaxPrecision: true, useLicenseOverride:false) {ParentControl = this};
+                    new cParameterCustomIndicator( variable, m_listBuilder, index, true, false) {ParentControl = this};
                 pBase.PName = variable.Name + ":";
                 pBase.PValue = variable.Value;
                 pBase.Dock = DockStyle.Top;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using talvaRel.BLL;
 using talvaRel.BLL.Engines;
 using talvaRel.UX.Forms;
-using talvaRel.UX.Helpers;
 
 namespace talvaRel.UX.Controls
 {

@@ -260,7 +260,7 @@ namespace talvaRel.UX.Controls
 
         public static string _T(string text)
         {
-            return talvaRel.Globals.Text._T(text);
+            return global::Globals.Text._T(text);
         }
         
         private void AddButton_MouseClick(object sender, MouseEventArgs e)

@@ -8,7 +8,6 @@ using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 
 using talvaRel.BLL;
-using vBuilder.Actions;
 using talvaRel.UX.Forms;
 
 namespace talvaRel.UX.Controls {
@@ -21,7 +20,7 @@ namespace talvaRel.UX.Controls {
 
         public string _T(string text)
         {
-            return talvaRel.UX.Globals.Text._T(text);
+            return global::Globals.Text._T(text);
         }
 
 		public abstract bool ReadOnly {set;}

@@ -8,7 +8,6 @@ using Nevron.UI;
 using Nevron.UI.WinForm.Controls;
 
 using talvaRel.UX.Forms;
-using vBuilder.Actions;
 using talvaRel.BLL;
 
 namespace talvaRel.UX.Controls

@@ -4,7 +4,6 @@ using System.Data.Entity;
 using System.Drawing;
 using System.Windows.Forms;
 
-using vBuilder.Blocks;
 using MindFusion.Diagramming.WinForms;
 using Nevron.UI.WinForm.Controls;
 

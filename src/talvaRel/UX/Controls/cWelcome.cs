@@ -102,7 +102,7 @@ namespace talvaRel.UX.Controls
             rtl.ShadowInfo.OffsetX = 0;
             rtl.ShadowInfo.OffsetY = 0;
 
-            rtl.Item.ImageList = Globals.Images.Get(iconName);
+            rtl.Item.ImageList = Globals.Images.Get(new[] { iconName });
             rtl.Item.ImageIndex = 0;
             rtl.Item.ImageSize = new NSize(18, 18);
             rtl.Item.ImageGrayScale=false;
@@ -492,7 +492,7 @@ namespace talvaRel.UX.Controls
                 talvaRel.BLL.dtoHowTo link = label.Tag as talvaRel.BLL.dtoHowTo;
                 if (link != null)
                 {
-                    talvaRel.Classes.vProcess.OpenWebPage(link.Link);
+                    talvaRel.vProcess.OpenBrowser(link.Link);
                 }
             }
 
@@ -875,6 +875,6 @@ namespace talvaRel.UX.Controls
         private Label label2;
         private Label label3;
         private Button m_btnSelectSystem;
-        private Panel m_pProgressPanel;
+        private System.Windows.Forms.Panel m_pProgressPanel;
     }
 }

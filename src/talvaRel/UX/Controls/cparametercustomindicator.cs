@@ -93,7 +93,7 @@ namespace talvaRel.UX.Controls
             m_saveColor = Color.LightGray;
             m_fontColor = m_tbName.ForeColor;
 
-            m_grouper.HeaderItem.ImageList = Globals.Images.Get("setup");
+            m_grouper.HeaderItem.ImageList = Globals.Images.Get(new[] { "setup" });
             m_grouper.HeaderItem.ImageIndex = 0;
             m_grouper.HeaderItem.Text = variable.Value;
 

@@ -8,7 +8,6 @@ using talvaRel.BLL;
 using talvaRel.BLL.Enum;
 
 using talvaRel.UX.Controls;
-using talvaRel.UX.Components;
 
 using Nevron.UI.WinForm.Controls;
 using Nevron.UI.WinForm.Docking;

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
 
 using talvaRel.BLL;
-using talvaRel.DAL;
-using talvaRel.DAL.Model;
 using talvaRel.UX.Controls;
 
 using MindFusion.Diagramming.WinForms;

@@ -9,8 +9,6 @@ using Nevron.UI.WinForm.Controls;
 using Nevron.UI.WinForm.Docking;
 
 using talvaRel.BLL;
-using talvaRel.DAL;
-using talvaRel.DAL.Model;
 using talvaRel.UX.Controls;
 using System.Drawing;
 
@@ -49,7 +47,7 @@ namespace talvaRel.UX.Forms
             
             StartPosition = FormStartPosition.CenterScreen;
 
-            var images = Globals.Images.Get("manager");
+            var images = Globals.Images.Get(new[] { "manager" });
             m_DockManager.DocumentStyle.ImageList = images;
 
             // With this handler, no document docked in this window can ever be closed.

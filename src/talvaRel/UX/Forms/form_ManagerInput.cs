@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using talvaRel.BLL;
-using talvaRel.DAL.Model;
 using talvaRel.UX.Controls;
 using Nevron.UI.WinForm.Controls;
 using Nevron.UI.WinForm.Docking;

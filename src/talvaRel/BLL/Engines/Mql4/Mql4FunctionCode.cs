@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using talvaRel.Extensions;
 
 namespace talvaRel.BLL.Engines.Mql4
 {
@@ -35,7 +34,7 @@ namespace talvaRel.BLL.Engines.Mql4
             if (!string.IsNullOrEmpty(dtoFunc.Code))
             {
                 // this should be the only function type available to the user with code in the PrototypeEditor
-                dtoFunc.DisplayInfoes.Last().IconIndexMedium = (int)vIcons.Function_Icons.Prototype;
+                dtoFunc.DisplayInfoes.Last().IconIndexMedium = (int)Globals.Images.TreeviewImageIndex.Mql;
 
                 List<dtoVariable> prototypeParameter = new List<dtoVariable>();
                 string prototype = dtoFunc.Code.Trim();
@@ -68,7 +67,7 @@ namespace talvaRel.BLL.Engines.Mql4
                         if (prototype.Trim().EndsWith(";")) // the prototype has been setup from the library
                         {
                             // this detail is needed for mql code generation
-                            dtoFunc.DisplayInfoes.Last().IconIndexMedium = (int)vIcons.Function_Icons.Platform;
+                            dtoFunc.DisplayInfoes.Last().IconIndexMedium = (int)Globals.Images.TreeviewImageIndex.Function;
                             dtoFunc.FunctionTypeType = "function-platform";
                         }
 
