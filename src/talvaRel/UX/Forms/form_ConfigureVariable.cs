@@ -216,6 +216,15 @@ namespace talvaRel.UX.Forms
         {
         }
 
+        /// <summary>
+        /// Copies the Configure tab's data type and scope into the variable.
+        /// </summary>
+        private void SaveUIValues()
+        {
+            if (m_config != null)
+                m_config.Save();
+        }
+
         public override bool ReadOnly
         {
             set

@@ -1,0 +1,22 @@
+using System;
+using System.IO;
+
+namespace talvaRel.Tests
+{
+    /// <summary>
+    /// Points the program's data classes at a fresh copy of the databases the build made.
+    /// </summary>
+    public static class TestData
+    {
+        public static string FreshDatabases()
+        {
+            string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Export", "database");
+            string target = Path.Combine(Path.GetTempPath(), "dalsafen-tests", Guid.NewGuid().ToString());
+            Directory.CreateDirectory(target);
+            foreach (string file in Directory.GetFiles(source, "*.db"))
+                File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
+            AppDomain.CurrentDomain.SetData("DataDirectory", target);
+            return target;
+        }
+    }
+}
