@@ -8,6 +8,15 @@ namespace talvaRel.Tests
     /// </summary>
     public static class TestData
     {
+        /// <summary>
+        /// The program's working folder (under the local application data folder) goes to a
+        /// temporary folder, so the tests never touch the user's own.
+        /// </summary>
+        static TestData()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "dalsafen-tests", Guid.NewGuid().ToString()));
+        }
+
         public static string FreshDatabases()
         {
             string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Export", "database");
