@@ -61,9 +61,10 @@ namespace Globals
                 if (treeView.SelectedNodes != null && treeView.SelectedNodes.Length == 1)
                 {
                     NTreeNode treeNode = treeView.SelectedNodes[0];
-                    if (treeNode.Tag != null && treeNode.Tag is string)
+                    // Toolbox leaves carry a dtoTag, whose ToString is the element guid.
+                    if (treeNode.Tag != null && (treeNode.Tag is string || treeNode.Tag is talvaRel.BLL.dtoTag))
                     {
-                        string guid = treeNode.Tag as string;
+                        string guid = treeNode.Tag.ToString();
 
                         using (PlatformDAL<Element> dal = new PlatformDAL<Element>())
                         {

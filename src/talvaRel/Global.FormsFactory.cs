@@ -120,8 +120,9 @@ namespace talvaRel
                 if (m.Tag.ToString() == "copy")
                 {
                     // Copy always reads the output text box selection, whichever control opened
-                    // the menu.
-                    Clipboard.SetText(Globals.Forms.OutputOutputTextBox.SelectedText);
+                    // the menu. SetText refuses an empty text, so nothing selected copies nothing.
+                    if (Globals.Forms.OutputOutputTextBox.SelectionLength > 0)
+                        Clipboard.SetText(Globals.Forms.OutputOutputTextBox.SelectedText);
                 }
                 else if (m.Tag.ToString() == "clear")
                 {

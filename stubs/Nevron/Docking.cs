@@ -390,7 +390,8 @@ namespace Nevron.UI.WinForm.Docking
 
         internal NDockingPanelHost(Control fill)
         {
-            m_sizeInfo.Changed = () => SetPreferred(m_sizeInfo.PrefferedSize);
+            // The size given is the panels' own area; the caption and tab strip come on top of it.
+            m_sizeInfo.Changed = () => SetPreferred(m_sizeInfo.PrefferedSize + new Size(0, m_caption == null ? 0 : m_caption.Height + m_tabs.Height));
             m_fill = fill;
             if (fill != null)
             {
@@ -803,6 +804,14 @@ namespace Nevron.UI.WinForm.Docking
             base.OnTextChanged(e);
             if (Zone != null)
                 Zone.UpdateState();
+        }
+
+        /// <summary>Selecting an open panel brings its tab to the front.</summary>
+        protected override void Select(bool directed, bool forward)
+        {
+            base.Select(directed, forward);
+            if (Zone != null && !m_closed)
+                Zone.ActivePanel = this;
         }
     }
 
