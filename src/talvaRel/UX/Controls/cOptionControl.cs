@@ -12,13 +12,21 @@ namespace talvaRel.UX.Controls
             FlowDirection = FlowDirection.TopDown;
             WrapContents = false;
             AutoScroll = true;
-            Resize += (s, e) => { foreach (Control c in Controls) c.Width = ClientSize.Width - c.Margin.Horizontal; };
+            Resize += (s, e) => { foreach (Control c in Controls) c.Width = RowWidth(c); };
         }
 
         public void AddControl(cOptionBase control)
         {
-            control.Width = ClientSize.Width - control.Margin.Horizontal;
+            control.Width = RowWidth(control);
             Controls.Add(control);
+        }
+
+        /// <summary>
+        /// Leaves room for the vertical scroll bar, so the rows never need a horizontal one.
+        /// </summary>
+        private int RowWidth(Control c)
+        {
+            return ClientSize.Width - c.Margin.Horizontal - SystemInformation.VerticalScrollBarWidth;
         }
     }
 }
