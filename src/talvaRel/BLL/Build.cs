@@ -151,6 +151,7 @@ namespace talvaRel.BLL
                                         // function when it was cleared during the build.
                                         Globals.Active.SelectedSystem = new dtoFunction(ef.Author, ef.ElementGuid);
                                     }
+                                    Globals.Active.SelectedSystem.BuildNumber = ef.BuildNumber.GetValueOrDefault();
                                 }
                             }
                         }

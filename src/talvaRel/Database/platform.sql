@@ -95,6 +95,10 @@ INSERT INTO Element (ElementGuid, bReadOnly, Comment, TimeStamp, bAllowClone, Ty
 INSERT INTO Function (ElementGuid, FunctionTypeType, CodeType, ReturnType, LibraryFunctionName, bEntryPoint, Configured, BuildNumber, Code)
  SELECT printf('a0000000-0000-4000-8000-%012d', nr), FunctionTypeType, CodeType, ReturnType,
   CASE WHEN FunctionTypeType = 'function-icustom' THEN 'icustom' ELSE Name END, Entry, Configured, 0, Code FROM fn;
+-- The entry point brings the other event handlers into every build.
+INSERT INTO Dependency (ElementGuid, DependencyGuid, Type, Name) VALUES
+ ('a0000000-0000-4000-8000-000000000003', 'a0000000-0000-4000-8000-000000000001', 'function', 'OnInit'),
+ ('a0000000-0000-4000-8000-000000000003', 'a0000000-0000-4000-8000-000000000002', 'function', 'OnDeinit');
 -- One DisplayInfo row per menu path segment.
 INSERT INTO DisplayInfo (ElementGuid, ToolBoxPaneName, TreeviewName, TreeviewMenuPath, DisplayOrder, IconIndexMedium)
  SELECT printf('a0000000-0000-4000-8000-%012d', nr), 'toolbox-function', 'treeview-function',

@@ -25,9 +25,11 @@ namespace talvaRel.BLL.Engines
             bool resume = true;
             Options options = new Options();
             List<string> destinations = new List<string>();
-            // The EAOutput folder is always the first target, whatever the AllPlatforms setting
-            // is.
-            destinations.Add(Path.Combine(options.GetValue("EAOutput"), Path.GetFileName(source)));
+            // The EAOutput folder, when set, is the first target, whatever the AllPlatforms
+            // setting is.
+            string output = options.GetValue("EAOutput");
+            if (!string.IsNullOrEmpty(output))
+                destinations.Add(Path.Combine(output, Path.GetFileName(source)));
 
             // Only the exact lowercase string "true" enables the extra platform targets.
             if(options.GetValue("AllPlatforms") == "true")
