@@ -27,7 +27,9 @@ namespace talvaRel.BLL
             // At most 999 suffixes are tried; if all of baseName1..baseName999 are taken, the loop
             // ends with baseName999, a duplicate, and that is still handed out.
             int max = 1000;
-            string s = baseName.Replace("-", "_");
+            // Names become MQL4 identifiers, which can't hold a hyphen.
+            baseName = baseName.Replace("-", "_");
+            string s = baseName;
 
             List<string> list = new List<string>();
             // Names handed out earlier but not yet saved are included so two callers in one
