@@ -495,7 +495,11 @@ namespace talvaRel
         /// </summary>
         public static void OpenBrowser(string url)
         {
-            System.Diagnostics.Process.Start(url);
+            // Mono takes a url for a program to run, so on Unix the desktop's opener is given it
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", url);
+            else
+                System.Diagnostics.Process.Start(url);
         }
 
         /// Load a WebPage into a new tab of the DALSAFEN document manager

@@ -158,7 +158,7 @@ namespace MindFusion.Diagramming
             PointF e = End( Destination, DestinationIndex, false );
             List<PointF> points = new List<PointF>();
             points.Add( s );
-            if (e.X >= s.X + 8)
+            if (e.X > s.X)
             {
                 if (s.Y != e.Y)
                 {

@@ -271,7 +271,7 @@ namespace talvaRel.Events
                             var f = (from el in fdb.Table where el.ElementGuid == guid select el).FirstOrDefault();
                             if (f != null )
                             {
-                                dtoFunction dFunction = new dtoFunction(f);
+                                dtoFunction dFunction = new dtoFunction(f, f.ElementGuid);
                                 DrawingTab tab = new DrawingTab(ref dFunction, false);
                                 Globals.Active.DocumentManager.AddDocument(tab);
                             }

@@ -1178,7 +1178,7 @@ namespace talvaRel.Events
 				if (Globals.Active.SelectedSystem != null && Globals.Active.ActiveDocument != null)
 				{
 					DrawingUtil.SaveAll();
-					Globals.Message.WriteStatus(_T("Saved") + Globals.Active.ActiveDocument.Text);
+					Globals.Message.WriteStatus(_T("Saved") + " " + Globals.Active.ActiveDocument.Text);
 				}
 				return;
 			}

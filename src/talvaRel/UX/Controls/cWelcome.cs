@@ -249,7 +249,7 @@ namespace talvaRel.UX.Controls
                     m_systems = items;
                     foreach (var fn in fns)
                     {
-                        functions.Add(new BLL.dtoFunction(fn, fn.ElementGuid));
+                        functions.Add(new BLL.dtoFunction().Set(fn));
                     }
                 }
                 cWelcomeIcon te = null;
