@@ -169,7 +169,7 @@ namespace talvaRel.Events
 					  .ToList()
 					  .ConvertAll(f =>
 					  {
-						  return new dtoFunction(f, "");
+						  return new dtoFunction(f, f.ElementGuid);
 					  })
 				      .ToList();
             }

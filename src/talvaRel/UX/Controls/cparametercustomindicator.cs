@@ -117,8 +117,13 @@ namespace talvaRel.UX.Controls
             m_tbName.Font = m_italicFont;
             m_tbName.ForeColor = m_saveColor;
 
-            // m_tbDefaultValue is created only on this path, so it exists only for admin panels.
-            // The Lock setter and PDefaultValue both use it.
+            // m_tbDefaultValue holds the value PDefaultValue reads and writes; only admin panels
+            // show it, through the Lock setter.
+            this.m_tbDefaultValue = new Nevron.UI.WinForm.Controls.NTextBox();
+            this.m_tbDefaultValue.Size = new System.Drawing.Size(100, 30);
+            this.m_tooltip.SetToolTip(this.m_tbDefaultValue, "Set a Default Value");
+            this.m_tbDefaultValue.Anchor = System.Windows.Forms.AnchorStyles.None;
+            this.m_tbDefaultValue.Text = m_parameter.DefaultValue;
             if (admin)
             {
                 this.ValueTextBox.Text = variable.Name;
@@ -126,11 +131,6 @@ namespace talvaRel.UX.Controls
                 // The display string must match a combo item exactly. On a miss SelectedIndex
                 // becomes -1, which the Lock setter treats as 0.
                 m_cbType.SelectedIndex = m_cbType.FindStringExact(Utils.GetParameterDataType(variable.DataType).ToString());
-                this.m_tbDefaultValue = new Nevron.UI.WinForm.Controls.NTextBox();
-                this.m_tbDefaultValue.Size = new System.Drawing.Size(100, 30);
-                this.m_tooltip.SetToolTip(this.m_tbDefaultValue, "Set a Default Value");
-                this.m_tbDefaultValue.Anchor = System.Windows.Forms.AnchorStyles.None;
-                this.m_tbDefaultValue.Text = m_parameter.DefaultValue;
                 m_rbLock.Checked = true;
                 // The CheckedChanged handler is not wired until below, so it is called directly
                 // here to build the layout for the locked state.
