@@ -200,12 +200,14 @@ namespace Nevron.UI.WinForm.Controls
         }
     }
 
-    /// <summary>Split button: the face raises Click and CommandClick for the current command, the arrow lists Commands.</summary>
+    /// <summary>Split button: a face click raises Click and MouseClick; the arrow lists Commands, and a pick raises
+    /// CommandClick for it and then the MouseClick of the press that opened the list.</summary>
     public class NOptionButton : Button
     {
         private readonly NCommandCollection m_commands = new NCommandCollection();
         private NCommand m_current;
         private bool m_arrowPressed;
+        private MouseEventArgs m_arrowClick;
 
         public event CommandEventHandler CommandClick;
 
@@ -256,8 +258,6 @@ namespace Nevron.UI.WinForm.Controls
                 return;
             }
             base.OnClick(e);
-            if (m_current != null && CommandClick != null)
-                CommandClick(this, new CommandEventArgs(m_current));
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
@@ -266,6 +266,8 @@ namespace Nevron.UI.WinForm.Controls
             m_arrowPressed = false;
             if (!arrow)
                 base.OnMouseClick(e);
+            else
+                m_arrowClick = e;
         }
 
         private void ShowCommands()
@@ -276,10 +278,10 @@ namespace Nevron.UI.WinForm.Controls
                 NCommand c = command;
                 menu.Items.Add(c.Properties.Text, c.Properties.Image, (s, e) =>
                 {
-                    m_current = c;
-                    UpdateFace();
                     if (CommandClick != null)
                         CommandClick(this, new CommandEventArgs(c));
+                    if (m_arrowClick != null)
+                        base.OnMouseClick(m_arrowClick);
                 });
             }
             menu.Show(this, new Point(0, Height));

@@ -663,7 +663,7 @@ namespace talvaRel.BLL {
                 _list.Clear();
                 using(ConfigDAL<Enumeration> _enum = new ConfigDAL<Enumeration>())
                 {
-                    List<string> names = _enum.Table.Select(e => e.Name).ToList();
+                    List<string> names = _enum.Table.Select(e => e.Name).Distinct().ToList();
                     foreach (var enumName in names)
                     {
                         var oLst = _enum.Table.Where(e => e.Name == enumName).OrderBy(c => c.DisplayOrder);

@@ -230,13 +230,13 @@ namespace talvaRel.BLL
         }
 
         /// <summary>
-        /// Re-keys the element and its child records so they stay linked to the new guid. Offset is
-        /// not re-keyed here.
+        /// Re-keys the element and its child records so they stay linked to the new guid.
         /// </summary>
         public void UpdateGuid(string guid)
         {
             ElementGuid = guid;
             Tag.ElementGuid = guid;
+            Offset.ElementGuid = guid;
             // All stops at the first false, so the lambda returns true to make sure every item is
             // visited.
             Dependencies.All(e => { e.ElementGuid = guid; return true; });

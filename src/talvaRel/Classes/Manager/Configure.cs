@@ -71,13 +71,14 @@ namespace talvaRel.Classes.Manager
                         var existing = dal.Table.Where( v => v.Name == dtovar.Name && v.SystemGuid == dtovar.SystemGuid ).FirstOrDefault();
                         if (existing == null)
                         {
+                            // an input added and deleted in the same pass is never stored
+                            if (dtovar.DeleteFromModel)
+                                continue;
                             existing = new Variable().Set( dtovar, false );
                             dal.Table.Add( existing );
                         }
                         else
                         {
-                            // A variable flagged for deletion that has no stored row is still
-                            // inserted by the branch above.
                             if (dtovar.DeleteFromModel)
                             {
                                 dal.Table.Remove( existing );
@@ -92,6 +93,10 @@ namespace talvaRel.Classes.Manager
                                     existing.DefaultValue = dtovar.DefaultValue;
                                 if (dtovar.DataType != existing.DataType)
                                     existing.DataType = dtovar.DataType;
+                                if (dtovar.DisplayOrder != existing.DisplayOrder)
+                                    existing.DisplayOrder = dtovar.DisplayOrder;
+                                if (dtovar.ParmCategory != existing.Category)
+                                    existing.Category = dtovar.ParmCategory;
                                 // The flags are stored as lowercase "true"/"false" strings, so the
                                 // comparison is done in that form.
                                 if (dtovar.bOnInputList.ToString().ToLower() != existing.bOnInputList.ToLower())

@@ -14,13 +14,26 @@ namespace talvaRel.UX.Controls {
 			// Loading a blank page first gives the browser a Document for OpenNew and later
 			// writes.
 			m_webBrowser.Navigate("about:blank");
+			// Without a browser engine (Mono) there is no Document; the text box shows the
+			// details instead.
+			if (m_webBrowser.Document == null) {
+				tableLayoutPanel1.ColumnStyles[0].Width = 100F;
+				tableLayoutPanel1.ColumnStyles[1].Width = 0F;
+				m_rtbText.Dock = DockStyle.Fill;
+				m_rtbText.Visible = true;
+				return;
+			}
 			m_webBrowser.Document.OpenNew(false);
 
 		}
 
 		public string DetailText {
-			get {return m_webBrowser.DocumentText;}
+			get {return m_webBrowser.Document == null ? m_rtbText.Text : m_webBrowser.DocumentText;}
 			set {
+				if (m_webBrowser.Document == null) {
+					m_rtbText.Text = value;
+					return;
+				}
 				// Each set writes into the document opened in the constructor, while the getter
 				// reads DocumentText.
 				m_webBrowser.Document.Write(value);

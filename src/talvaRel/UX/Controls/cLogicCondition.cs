@@ -87,8 +87,7 @@ namespace talvaRel.UX.Controls
             }
             ShowParenthesis();
 
-            // The face runs the command last picked from the arrow: Add inserts a row below this
-            // one, Remove deletes this row.
+            // The face adds a row below this one; the arrow offers Add and Remove (this row).
             m_obAdd.Text = _T("Add");
             m_obAdd.Width = 90;
             m_obAdd.Anchor = AnchorStyles.None;
@@ -102,7 +101,6 @@ namespace talvaRel.UX.Controls
                 c.Properties.ImageIndex = m_obAdd.Commands.Count;
                 m_obAdd.Commands.Add(c);
             }
-            m_obAdd.CommandClick += (sender, e) => m_obAdd.Text = e.Command.ToString();
 
             // Captions over the fields at the foot of the row, and the row as it reads above them.
             // The expression's table gives each row about 194 pixels and its last row all the

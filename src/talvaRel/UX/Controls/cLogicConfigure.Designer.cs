@@ -75,7 +75,10 @@ namespace talvaRel.UX.Controls
         private void m_table_Resize(object sender, EventArgs e)
         {
             m_table.VerticalScroll.Value = m_table.VerticalScroll.Maximum;
-            this.VerticalScroll.Value = this.VerticalScroll.Maximum;
+            // scrolled to the foot once the layout that resized the table is done; scrolled
+            // within it, Mono leaves the table out of step with the scroll bar
+            if (IsHandleCreated)
+                BeginInvoke((MethodInvoker)(() => this.AutoScrollPosition = new Point(0, this.DisplayRectangle.Height)));
         }
 
         private cLogicCondition AddCondition(dtoCondition lineoflogic, int index)
@@ -91,6 +94,13 @@ namespace talvaRel.UX.Controls
             {
                 this.m_table.RowCount = this.m_table.RowCount + 1;
                 this.m_table.RowStyles.Insert(rowPosition, new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.AutoSize));
+                // the rows from rowPosition on move down one, freeing its cell
+                for (int i = this.m_table.RowCount - 2; i >= rowPosition; i--)
+                {
+                    Control c = this.m_table.GetControlFromPosition(0, i);
+                    if (c != null)
+                        this.m_table.SetRow(c, i + 1);
+                }
             }
 
             cLogicCondition cond = BuildCondition(lineoflogic, rowPosition, m_listBuilder);
@@ -281,8 +291,8 @@ namespace talvaRel.UX.Controls
             }
             else if(m_command == _T("Remove"))
             {
-                // remove the active user control
-                if (this.ActiveControl is cLogicCondition)
+                // remove the active user control; the only one stays, for its Add button
+                if (this.ActiveControl is cLogicCondition && m_table.RowCount > 1)
                 {
                     cLogicCondition cond = this.ActiveControl as cLogicCondition;
                     RemoveConditon(cond, cond.Index);

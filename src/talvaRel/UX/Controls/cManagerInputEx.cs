@@ -77,6 +77,9 @@ namespace talvaRel.UX.Controls
 
             // Load Page categories
             m_categories = inputs.OrderBy(i => i.DisplayOrder).Select(i => i.ParmCategory).Distinct().ToList();
+            // an EA without inputs gets the "User" page, to add its first one on
+            if (m_categories.Count == 0)
+                m_categories.Add("");
             // Images are fetched in category order and ImageIndex counts up in the same loop, so
             // tab i shows image i. Both orders must stay aligned.
             m_TabControl.ImageList = Globals.Images.Get(m_categories.ToArray());

@@ -18,6 +18,7 @@ namespace talvaRel.UX.Forms
         private Dictionary<Control, ValidationException> m_exceptions = new Dictionary<Control, ValidationException>();
         private Dictionary<Control, string> m_loadedValues = new Dictionary<Control, string>();
         private Dictionary<Control, string> m_errors = new Dictionary<Control, string>();
+        private HashSet<Control> m_watched = new HashSet<Control>();
         private ErrorProvider m_errorProvider = new ErrorProvider();
 
         /// <summary>
@@ -52,18 +53,23 @@ namespace talvaRel.UX.Forms
 
         protected void LoadChangeEvents(Control root)
         {
+            // controls added later, such as a new row, are watched from the moment they come
+            if (m_watched.Add(root))
+                root.ControlAdded += (sender, e) => LoadChangeEvents(root);
             foreach (Control control in root.Controls)
             {
                 Control c = control;
+                if (m_watched.Contains(c))
+                    continue;
                 if (c is cChangeEventBase)
-                    (c as cChangeEventBase).Change += (sender, flag) => EchoChange(c, flag);
+                    (c as cChangeEventBase).Change += (sender, flag) => Changed(c, flag);
                 else if (c is CheckBox || c is RadioButton)
                 {
                     m_loadedValues[c] = Checked(c).ToString();
                     if (c is CheckBox)
-                        (c as CheckBox).CheckedChanged += (sender, e) => EchoChange(c, Checked(c).ToString() != m_loadedValues[c]);
+                        (c as CheckBox).CheckedChanged += (sender, e) => Changed(c, Checked(c).ToString() != m_loadedValues[c]);
                     else
-                        (c as RadioButton).CheckedChanged += (sender, e) => EchoChange(c, Checked(c).ToString() != m_loadedValues[c]);
+                        (c as RadioButton).CheckedChanged += (sender, e) => Changed(c, Checked(c).ToString() != m_loadedValues[c]);
                 }
                 else if (c is TextBoxBase || c is ComboBox || c is NComboBox)
                 {
@@ -89,8 +95,12 @@ namespace talvaRel.UX.Forms
                 exception = ValidationException.NONE;
 
             string error = "";
-            if (exception == ValidationException.NONE || exception == ValidationException.FORWARD)
-                error = Validator.Validate(control, text);
+            // the entry as loaded is what is stored, so it is not refused
+            if (text == m_loadedValues[control])
+                error = "";
+            else if (exception == ValidationException.NONE || exception == ValidationException.FORWARD)
+                // a Nevron text box holds a value, such as a magic number, not a name
+                error = Validator.Validate(control is NTextBox ? null : control, text);
             else if (exception == ValidationException.EMPTY_ONLY && text.Trim().Length == 0)
                 error = Globals.Text._T("Can not be empty or blank");
 
@@ -101,7 +111,16 @@ namespace talvaRel.UX.Forms
                 m_errorProvider.SetError(control, error);
                 ShowError(m_errors.Values.FirstOrDefault(e => e != "") ?? "");
             }
-            EchoChange(control, text != m_loadedValues[control]);
+            Changed(control, text != m_loadedValues[control]);
+        }
+
+        private void Changed(Control control, bool changed)
+        {
+            EchoChange(control, changed);
+            // an entry in error keeps OK disabled, whatever the change enabled
+            string error = m_errors.Values.FirstOrDefault(e => e != "");
+            if (error != null)
+                ShowError(error);
         }
     }
 }
