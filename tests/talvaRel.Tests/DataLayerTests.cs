@@ -38,8 +38,10 @@ namespace talvaRel.Tests
         public void OptionIsSetAndReadThroughOptions()
         {
             Options options = new Options();
+            string before = options.GetValue("AutoDrawLinks");
             options.SetValue("AutoDrawLinks", "false");
             Assert.Equal("false", options.Get("AutoDrawLinks").Value);
+            options.SetValue("AutoDrawLinks", before);
         }
     }
 }

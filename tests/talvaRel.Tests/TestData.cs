@@ -19,6 +19,11 @@ namespace talvaRel.Tests
 
         public static string FreshDatabases()
         {
+            // Once set, here or by the main window's start, every test works on that copy: the
+            // main window keeps the options its start wrote there.
+            string current = AppDomain.CurrentDomain.GetData("DataDirectory") as string;
+            if (current != null)
+                return current;
             string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Export", "database");
             string target = Path.Combine(Path.GetTempPath(), "dalsafen-tests", Guid.NewGuid().ToString());
             Directory.CreateDirectory(target);
