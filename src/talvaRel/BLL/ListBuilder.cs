@@ -89,7 +89,7 @@ namespace talvaRel.BLL {
                             Function function = functions.Table.Where(el => el.ElementGuid == drawingGuid).FirstOrDefault();
                             if (function != null)
                             {
-                                dtoFunction dto = new dtoFunction(function, "");
+                                dtoFunction dto = new dtoFunction(function, function.ElementGuid);
                                 drawing = new Drawing(ref dto, true);
                             }
                         }

@@ -284,7 +284,7 @@ namespace talvaRel.BLL.Engines.Mql4
 
                     if (elem != null)
                     {
-                        dtoFunction function = new dtoFunction(elem);
+                        dtoFunction function = new dtoFunction(elem, elem.ElementGuid);
 
                         // without shift being a default value for a parameter the function call will not return the correct value
                         // so this shift is only used for the second period
