@@ -114,20 +114,9 @@ namespace Nevron.UI.WinForm.Controls
         }
     }
 
-    public class NCommandCollection : IEnumerable
+    public class NCommandCollection : NItemList<NCommand>
     {
-        private readonly List<NCommand> m_list = new List<NCommand>();
         internal Action Changed;
-
-        public NCommand this[int index]
-        {
-            get { return m_list[index]; }
-        }
-
-        public int Count
-        {
-            get { return m_list.Count; }
-        }
 
         public void Add(NCommand command)
         {
@@ -140,11 +129,6 @@ namespace Nevron.UI.WinForm.Controls
         {
             foreach (NCommand command in commands)
                 Add(command);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_list.GetEnumerator();
         }
     }
 
@@ -284,26 +268,14 @@ namespace Nevron.UI.WinForm.Controls
         }
     }
 
-    public class NCommandContextCollection : IEnumerable
+    public class NCommandContextCollection : NItemList<NCommandContext>
     {
-        private readonly List<NCommandContext> m_list = new List<NCommandContext>();
-
         public NCommandContextCollection()
         {
             UniqueIDOnly = true;
         }
 
         public bool UniqueIDOnly { get; set; }
-
-        public int Count
-        {
-            get { return m_list.Count; }
-        }
-
-        public NCommandContext this[int index]
-        {
-            get { return m_list[index]; }
-        }
 
         /// <summary>Adds a context, taking it out of the collection that held it before.</summary>
         public void Add(NCommandContext context)
@@ -331,11 +303,6 @@ namespace Nevron.UI.WinForm.Controls
                     return found;
             }
             return null;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_list.GetEnumerator();
         }
     }
 
@@ -414,10 +381,9 @@ namespace Nevron.UI.WinForm.Controls
         }
     }
 
-    public class NToolbarCollection : IEnumerable
+    public class NToolbarCollection : NItemList<NToolbar>
     {
         private readonly NCommandBarsManager m_owner;
-        private readonly List<NToolbar> m_list = new List<NToolbar>();
 
         internal NToolbarCollection(NCommandBarsManager owner)
         {
@@ -428,11 +394,6 @@ namespace Nevron.UI.WinForm.Controls
         {
             toolbar.Manager = m_owner;
             m_list.Add(toolbar);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_list.GetEnumerator();
         }
     }
 

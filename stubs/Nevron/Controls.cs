@@ -315,39 +315,44 @@ namespace Nevron.UI.WinForm.Controls
         }
     }
 
-    public class NListBoxItemCollection : IEnumerable
+    /// <summary>The list behind the collections here: index, count and enumeration.</summary>
+    public abstract class NItemList<T> : IEnumerable
     {
-        private readonly List<NListBoxItem> m_items = new List<NListBoxItem>();
-        internal Action Changed;
+        internal readonly List<T> m_list = new List<T>();
 
-        public NListBoxItem this[int index]
+        public T this[int index]
         {
-            get { return m_items[index]; }
+            get { return m_list[index]; }
         }
 
         public int Count
         {
-            get { return m_items.Count; }
-        }
-
-        public int Add(object item)
-        {
-            m_items.Add(item as NListBoxItem ?? new NListBoxItem(item));
-            if (Changed != null)
-                Changed();
-            return m_items.Count - 1;
-        }
-
-        public void Clear()
-        {
-            m_items.Clear();
-            if (Changed != null)
-                Changed();
+            get { return m_list.Count; }
         }
 
         public IEnumerator GetEnumerator()
         {
-            return m_items.GetEnumerator();
+            return m_list.GetEnumerator();
+        }
+    }
+
+    public class NListBoxItemCollection : NItemList<NListBoxItem>
+    {
+        internal Action Changed;
+
+        public int Add(object item)
+        {
+            m_list.Add(item as NListBoxItem ?? new NListBoxItem(item));
+            if (Changed != null)
+                Changed();
+            return m_list.Count - 1;
+        }
+
+        public void Clear()
+        {
+            m_list.Clear();
+            if (Changed != null)
+                Changed();
         }
     }
 
