@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using talvaRel.Main;
 
@@ -23,12 +24,49 @@ namespace talvaRel.Tests
                 if (m_main == null)
                 {
                     TestData.FreshDatabases();
+                    WatchUnansweredDialogs();
                     m_main = new DalsafenIDE();
                     m_main.Show();
                     Application.DoEvents();
                 }
                 return m_main;
             }
+        }
+
+        /// <summary>
+        /// A modal dialog that no test answers (an error the program reports in a message box, say)
+        /// would keep the run waiting for ever: after a minute it is written to the console and
+        /// cancelled, so the test goes on and fails where it looks for what the dialog stopped.
+        /// </summary>
+        static void WatchUnansweredDialogs()
+        {
+            Form open = null;
+            DateTime since = DateTime.Now;
+            Timer timer = new Timer { Interval = 1000 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog != open)
+                {
+                    open = dialog;
+                    since = DateTime.Now;
+                }
+                else if (dialog != null && DateTime.Now - since > TimeSpan.FromMinutes(1))
+                {
+                    Console.Error.WriteLine("Unanswered dialog \"" + dialog.Text + "\": " +
+                        string.Join(" | ", Texts(dialog).Where(t => t.Length > 0)));
+                    dialog.DialogResult = DialogResult.Cancel;
+                    open = null;
+                }
+            };
+            timer.Start();
+        }
+
+        static System.Collections.Generic.IEnumerable<string> Texts(Control control)
+        {
+            FieldInfo text = control.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return new[] { text != null ? (string)text.GetValue(control) : control.Text }
+                .Concat(control.Controls.Cast<Control>().SelectMany(Texts));
         }
 
         /// <summary>

@@ -81,7 +81,9 @@ namespace talvaRel.Tests
             App.AnswerNext(closeResult, f =>
             {
                 var form = (form_Build)f;
-                while (until != null ? !form.Log.Contains(until) : !new[] { "Build Success", "Build Failed" }.Any(form.Log.Contains))
+                DateTime deadline = DateTime.Now.AddMinutes(2);
+                while ((until != null ? !form.Log.Contains(until) : !new[] { "Build Success", "Build Failed" }.Any(form.Log.Contains))
+                       && DateTime.Now < deadline)
                     Application.DoEvents();
                 result = new[] { form.Log, Controls(form).OfType<TextBox>().Single().Text };
             });
