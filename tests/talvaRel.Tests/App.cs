@@ -45,7 +45,7 @@ namespace talvaRel.Tests
             Timer timer = new Timer { Interval = 1000 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                Form dialog = OpenDialog();
                 if (dialog != open)
                 {
                     open = dialog;
@@ -64,9 +64,21 @@ namespace talvaRel.Tests
 
         static System.Collections.Generic.IEnumerable<string> Texts(Control control)
         {
-            FieldInfo text = control.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            return new[] { text != null ? (string)text.GetValue(control) : control.Text }
+            return new[] { MessageText(control) ?? control.Text }
                 .Concat(control.Controls.Cast<Control>().SelectMany(Texts));
+        }
+
+        /// <summary>The text of a message box (Mono keeps it in a field of its own); null for another control.</summary>
+        public static string MessageText(Control box)
+        {
+            FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return text != null ? (string)text.GetValue(box) : null;
+        }
+
+        /// <summary>The modal dialog shown last, or null.</summary>
+        static Form OpenDialog()
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
         }
 
         /// <summary>
@@ -77,7 +89,7 @@ namespace talvaRel.Tests
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                Form dialog = OpenDialog();
                 if (dialog == null)
                     return;
                 timer.Stop();

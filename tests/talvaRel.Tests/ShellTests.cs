@@ -60,7 +60,7 @@ namespace talvaRel.Tests
         public void AboutNamesTheProductAndItsVersion()
         {
             string text = null;
-            App.AnswerNext(DialogResult.OK, d => text = (string)d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d));
+            App.AnswerNext(DialogResult.OK, d => text = App.MessageText(d));
             App.Execute("help-about");
             Assert.StartsWith(Globals.Text.ProductAndFolderName, text);
             Assert.EndsWith(typeof(talvaRel.Main.DalsafenIDE).Assembly.GetName().Version.ToString(), text);

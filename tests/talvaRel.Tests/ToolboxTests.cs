@@ -81,11 +81,6 @@ namespace talvaRel.Tests
             Menu(node).Single(i => i.Text == command).PerformClick();
         }
 
-        static string MessageText(Form box)
-        {
-            return (string)box.GetType().GetField("msgbox_text", Hidden).GetValue(box);
-        }
-
         static T Add<T>(T element, string tree = null) where T : Element
         {
             using (var dal = new PlatformDAL<Element>())
@@ -220,7 +215,7 @@ namespace talvaRel.Tests
             App.AnswerNext(DialogResult.OK, d =>
             {
                 All(d).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = idf;
-                App.AnswerNext(DialogResult.OK, box => text = MessageText(box));
+                App.AnswerNext(DialogResult.OK, box => text = App.MessageText(box));
                 All(d).OfType<Button>().Single(b => b.Text.Contains("Open")).PerformClick();
             });
             Run(node, "Import IDF");
@@ -320,13 +315,13 @@ namespace talvaRel.Tests
             Logic("lRight", "1", "fnReference", system);
 
             string text = null;
-            App.AnswerNext(DialogResult.OK, d => text = MessageText(d));
+            App.AnswerNext(DialogResult.OK, d => text = App.MessageText(d));
             Run(Node(Tree("function"), "fnReference"), "Find All References");
             Assert.Contains("Variable vReference => fnReference", text);
             Assert.Contains("Logic lLeft =>", text);
             Assert.Contains("Logic lRight =>", text);
 
-            App.AnswerNext(DialogResult.OK, d => text = MessageText(d));
+            App.AnswerNext(DialogResult.OK, d => text = App.MessageText(d));
             Run(Node(Tree("function"), "fnAlone"), "Find All References");
             Assert.Equal("fnAlone is not referenced.", text);
         }
