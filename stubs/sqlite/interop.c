@@ -146,36 +146,3 @@ int sqlite3_open16_interop(const char *file, const char *vfs, int flags, int ext
 int sqlite3_config_none(int op, void *a, void *b) { return sqlite3_config(op, a, b); }
 int sqlite3_db_config_charptr(sqlite3 *db, int op, void *a, void *b, void *c) { return sqlite3_db_config(db, op, a, b, c); }
 
-/* Collation-sequence, cursor and virtual-table helpers need the vendor's patched SQLite; nothing here uses them. */
-const char *sqlite3_context_collseq_interop(sqlite3_context *ctx, int *type, int *enc, int *len)
-{
-    (void)ctx; *type = 0; *enc = 0; *len = 0;
-    return 0;
-}
-int sqlite3_context_collcompare_interop(sqlite3_context *ctx, const void *a, int na, const void *b, int nb)
-{
-    (void)ctx; (void)a; (void)na; (void)b; (void)nb;
-    return 0;
-}
-int sqlite3_cursor_rowid_interop(sqlite3_stmt *stmt, int cursor, sqlite3_int64 *rowid)
-{
-    (void)stmt; (void)cursor; (void)rowid;
-    return SQLITE_ERROR;
-}
-int sqlite3_index_column_info_interop(sqlite3 *db, const char *catalog, const char *index, const char *column,
-    int *sortOrder, int *onError, const char **collation, int *len)
-{
-    (void)db; (void)catalog; (void)index; (void)column; (void)sortOrder; (void)onError; (void)collation; (void)len;
-    return SQLITE_ERROR;
-}
-int sqlite3_table_cursor_interop(sqlite3_stmt *stmt, int db, int rootPage)
-{
-    (void)stmt; (void)db; (void)rootPage;
-    return -1;
-}
-void *sqlite3_create_disposable_module(sqlite3 *db, const char *name, void *module, void *data, void (*destroy)(void *))
-{
-    (void)db; (void)name; (void)module; (void)data; (void)destroy;
-    return 0;
-}
-void sqlite3_dispose_module(void *module) { (void)module; }

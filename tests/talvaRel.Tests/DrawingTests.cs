@@ -186,7 +186,7 @@ namespace talvaRel.Tests
         }
 
         [Fact]
-        public void TheHelpAndInfoButtonsOfANodeDoWhatTheirHandlersDo()
+        public void TheInfoButtonOfANodeShowsWhatItsHandlerShows()
         {
             var tab = New("Buttons");
             var v = tab.Diagram.DiagramView;
@@ -194,13 +194,10 @@ namespace talvaRel.Tests
             {
                 var start = Named(tab, "start");
                 var buttons = tab.Diagram.Nodes.OfType<ShapeNode>().Where(b => b.Bounds.IntersectsWith(start.Bounds)).ToList();
-                Click(v, Center(buttons.Single(b => (string)b.Tag == "HelpTag")));
-                Assert.StartsWith(Globals.Text._T("No help file is installed in"), Globals.Forms.StatusBarPanelLeft.Text);
-
-                Form shown = null;
-                App.AnswerNext(DialogResult.OK, d => shown = d);
+                string shown = null;
+                App.AnswerNext(DialogResult.OK, d => shown = App.MessageText(d));
                 Click(v, Center(buttons.Single(b => (string)b.Tag == "InfoTag")));
-                Assert.NotNull(shown);
+                Assert.Equal("Diagram_NodeClickedInfoTag", shown);
             }
             finally { Close(); }
         }

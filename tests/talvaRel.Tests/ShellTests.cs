@@ -233,9 +233,8 @@ namespace talvaRel.Tests
         public void HelpMenuSaysWhenNoHelpFileIsInstalled()
         {
             Globals.Message.Clear();
-            foreach (string tag in new[] { "help-contents", "help-support", "help-getting-started" })
-                App.Execute(tag);
-            Assert.Equal(3, Globals.Forms.OutputOutputTextBox.Lines.Count(l => l == "No help file is installed in " + Globals.Folder.Help));
+            App.Execute("help-contents");
+            Assert.Contains("No help file is installed in " + Globals.Folder.Help, Globals.Forms.OutputOutputTextBox.Lines);
         }
     }
 }

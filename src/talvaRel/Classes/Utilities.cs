@@ -18,8 +18,8 @@ namespace talvaRel.Classes
     public static class Utilities
     {
         /// <summary>
-        /// Opens the saved system with this guid. Its TimeStamp is renewed, which is what the
-        /// Welcome page sorts the recent systems on.
+        /// Opens the saved system with this guid. Once it is open, its TimeStamp is renewed, which
+        /// is what the Welcome page sorts the recent systems on.
         /// </summary>
         public static void LoadSystem(string guid)
         {
@@ -28,18 +28,20 @@ namespace talvaRel.Classes
             {
                 Function head = dal.Table.Where(f => f.ElementGuid == guid).FirstOrDefault();
                 if (head != null)
-                {
-                    head.TimeStamp = DateTime.Now.ToString();
-                    dal.SaveChanges();
                     system = new dtoFunction(head.ElementGuid, head.SystemName).Set(head);
-                }
             }
             if (system == null)
             {
                 Globals.Message.Log(_T("System not found") + ": " + guid);
                 return;
             }
-            OpenSystem(system);
+            if (!OpenSystem(system))
+                return;
+            using (PlatformDAL<Function> dal = new PlatformDAL<Function>())
+            {
+                dal.Table.Where(f => f.ElementGuid == guid).First().TimeStamp = DateTime.Now.ToString();
+                dal.SaveChanges();
+            }
         }
 
         /// <summary>

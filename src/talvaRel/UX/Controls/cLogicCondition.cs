@@ -41,7 +41,6 @@ namespace talvaRel.UX.Controls
         private ComboBox m_cbOperator = new ComboBox();
         private ComboBox m_cbNext = new ComboBox();
         private NOptionButton m_obAdd = new NOptionButton();
-        private Label m_lblPreview = new Label();
         private ToolTip m_toolTip = new ToolTip();
 
         /// <summary>
@@ -102,7 +101,7 @@ namespace talvaRel.UX.Controls
                 m_obAdd.Commands.Add(c);
             }
 
-            // Captions over the fields at the foot of the row, and the row as it reads above them.
+            // Captions over the fields at the foot of the row.
             // The expression's table gives each row about 194 pixels and its last row all the
             // room left over, and shows the foot of the last row, so the fields stay in view.
             TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Bottom, Height = 52, ColumnCount = 7, RowCount = 2 };
@@ -126,25 +125,13 @@ namespace talvaRel.UX.Controls
             table.Controls.Add(m_cbNext, 5, 1);
             table.Controls.Add(m_obAdd, 6, 1);
 
-            m_lblPreview.Dock = DockStyle.Fill;
-            m_lblPreview.TextAlign = ContentAlignment.MiddleCenter;
-            m_lblPreview.Font = new Font(FontFamily.GenericMonospace, 11F);
-            m_lblPreview.ForeColor = Color.DarkBlue;
-            foreach (ComboBox c in new[] { m_cbLeft, m_cbRight, m_cbOperator, m_cbNext })
-            {
-                c.TextChanged += (sender, e) => m_lblPreview.Text = Title;
-                c.SelectedIndexChanged += (sender, e) => m_lblPreview.Text = Title;
-            }
-
             m_grouper.Dock = DockStyle.Fill;
             m_grouper.HeaderStrokeInfo.Rounding = 5;
             m_grouper.StrokeInfo.Rounding = 5;
-            m_grouper.Controls.Add(m_lblPreview);
             m_grouper.Controls.Add(table);
             this.Controls.Add(m_grouper);
             this.Size = new Size(700, 188);
             this.MinimumSize = new Size(0, 188);
-            m_lblPreview.Text = Title;
 
             // The operator and next step are picked from fixed lists, so the form has nothing to
             // check on them.
@@ -214,7 +201,6 @@ namespace talvaRel.UX.Controls
             else
                 m_close = (m_close + 1) % (MaxParenthesis + 1);
             ShowParenthesis();
-            m_lblPreview.Text = Title;
         }
 
         /// <summary>
