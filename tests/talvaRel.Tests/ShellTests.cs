@@ -88,6 +88,28 @@ namespace talvaRel.Tests
         }
 
         [Fact]
+        public void TheReopenedWelcomePageListsTheRecentSystemsAndOpensOne()
+        {
+            var documents = Globals.Active.DocumentManager;
+            Action close = () => { App.AnswerNext(DialogResult.Yes, d => App.AnswerNext(DialogResult.No)); talvaRel.Classes.Utilities.CloseSystem(); };
+            talvaRel.Classes.Utilities.LoadSystem("welcomesys", null);
+            string guid = Globals.Active.SelectedSystem.ElementGuid;
+            close();
+            try
+            {
+                App.Execute("view-welcome");
+                App.AnswerNext(DialogResult.Yes, d => App.AnswerNext(DialogResult.No));
+                documents.RemoveDocument(documents.Documents.OfType<WelcomeDocument>().Single());
+                App.Execute("view-welcome");
+                var icon = All(Globals.Forms.Welcome).OfType<cWelcomeIcon>().Single(i => i.IconType.ElementGuid == guid && i.Parent != null);
+                Raise(icon.m_label, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                Assert.Equal(guid, Globals.Active.SelectedSystem.ElementGuid);
+                close();
+            }
+            finally { Utils.DeleteSystem(guid); }
+        }
+
+        [Fact]
         public void ToolboxSearchFiltersTheTreeAndAClickedElementFillsThePropertyGrid()
         {
             var tree = FormFactory.ToolBoxTreeviews.Single(t => (string)t.Tag == "toolbox-function");

@@ -1265,6 +1265,8 @@ namespace talvaRel.Events
 					}
 				}
 
+				// The closed page must not be refreshed while the new one is added.
+				Globals.Forms.Welcome = null;
 				Globals.Forms.Welcome = new cWelcome(Globals.Active.DocumentManager, true);
 				return;
 			}
