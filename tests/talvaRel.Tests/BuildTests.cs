@@ -148,6 +148,7 @@ namespace talvaRel.Tests
                 Assert.True(File.Exists(Path.ChangeExtension(mq4, ".ex4")));
                 Assert.Equal(code, File.ReadAllText(Path.Combine(eaOutput, "buildsys.mq4")));
                 Assert.Equal(1, Globals.Active.SelectedSystem.BuildNumber);
+                Assert.Contains(Globals.Forms.TaskListListView.Items.Cast<ListViewItem>(), r => r.SubItems[1].Text == "BuildSuccess" && r.SubItems[2].Text == mq4);
             }
             finally
             {
@@ -191,6 +192,34 @@ namespace talvaRel.Tests
                 SetOption("EAOutput", old);
                 CloseSystem();
             }
+        }
+
+        [Fact]
+        public void TheCompileResultIsARowOfTheErrorsAndWarningsList()
+        {
+            var main = App.Main;
+            ListView errors = Globals.Forms.TaskListListView;
+            DrawSystem("rowsys", open: 2);
+            try
+            {
+                Globals.Message.Clear();
+                RunBuild();
+                ListViewItem row = errors.Items.Cast<ListViewItem>().Single();
+                Assert.Equal("BuildError", row.SubItems[1].Text);
+                Assert.Equal(Path.Combine(Globals.Folder.Base, "experts", "rowsys.mq4"), row.SubItems[2].Text);
+                Assert.Contains("rowsys.mq4 : error 106: '(' is not closed", row.Text);
+
+                Globals.Forms.PanelOutputTaskList.Display();
+                Application.DoEvents();
+                row.Selected = true;
+                string shown = null;
+                App.AnswerNext(DialogResult.OK, d => shown = string.Concat(Controls(d).Select(c => c.GetType().GetField("Markup")?.GetValue(c))));
+                typeof(Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(errors, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
+                Assert.Contains("error 106: '(' is not closed", shown);
+                Globals.Forms.PinWindows(true);
+            }
+            finally { CloseSystem(); }
         }
 
         [Fact]

@@ -223,7 +223,7 @@ namespace talvaRel.BLL
                         // The engine fills _stdout and success through ref. The returned file name
                         // is what the copy step uses.
                         _mqlFileName = engine.Compile(_mql, ref _stdout, ref success);
-                        Globals.Message.Log(_stdout);
+                        Globals.Message.Log(success ? Globals.MessageType.BuildSuccess : Globals.MessageType.BuildError, _stdout, _mqlFileName);
                         _failed = !success;
                     }
                     break;
