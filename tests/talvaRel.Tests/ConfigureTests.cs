@@ -287,6 +287,27 @@ namespace talvaRel.Tests
         }
 
         [Fact]
+        public void AConfiguredLogicBelongsToItsSystemAndIsDeletedWithIt()
+        {
+            var tab = Open();
+            string system = Globals.Active.SelectedSystem.SystemGuid, guid = null;
+            try
+            {
+                var logic = Add(tab, "logic1", "logic", Guid.NewGuid().ToString(), "new");
+                Configure<form_ConfigureLogic>(logic, f =>
+                {
+                    Fill(Rows(f)[0], "Bid", "LESS_THAN", "Ask");
+                    Buttons(f).Value.Text = "exitRule";
+                });
+                guid = ((TagType)logic.Tag).ElementGuid;
+                Assert.Equal(system, Row<Element>(e => e.ElementGuid == guid).SystemGuid);
+            }
+            finally { Close(); }
+            Utils.DeleteSystem(system);
+            Assert.Null(Row<Element>(e => e.ElementGuid == guid));
+        }
+
+        [Fact]
         public void WrongEntriesAreReportedAndNotSaved()
         {
             var tab = Open();

@@ -617,7 +617,10 @@ namespace talvaRel.Classes.Node
                 if (string.IsNullOrEmpty(tag.ElementGuid)) tag.ElementGuid = Guid.NewGuid().ToString();
                 try
                 {
-                    var dtoLogic = new dtoLogic(Globals.Active.SelectedSystem.Name, "");
+                    var dtoLogic = new dtoLogic(Globals.Active.SelectedSystem.Name, "")
+                                     {
+                                         SystemGuid = Globals.Active.SelectedSystem.SystemGuid
+                                     };
 
                     // Configure from existing dtoLogic with passed in guid...
                     var originalName = "";
