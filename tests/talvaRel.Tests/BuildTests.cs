@@ -60,7 +60,7 @@ namespace talvaRel.Tests
         }
 
         /// <summary>Puts the nodes, in a row, between the start and the end of a new drawing.</summary>
-        static void Chain(DrawingTab tab, params TableNode[] nodes)
+        internal static void Chain(DrawingTab tab, params TableNode[] nodes)
         {
             Diagram d = tab.Diagram;
             d.Links.Remove(d.Links[0]);
@@ -75,7 +75,7 @@ namespace talvaRel.Tests
         /// Runs the toolbar's Build; the dialog is closed with closeResult once its log holds until
         /// (by default: the build ended). Gives the dialog's log and its MQL4 code page.
         /// </summary>
-        static string[] RunBuild(string until = null, DialogResult closeResult = DialogResult.OK)
+        internal static string[] RunBuild(string until = null, DialogResult closeResult = DialogResult.OK)
         {
             string[] result = null;
             App.AnswerNext(closeResult, f =>

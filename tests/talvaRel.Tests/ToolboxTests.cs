@@ -201,6 +201,69 @@ namespace talvaRel.Tests
             }
         }
 
+        static cParameterCustomIndicator[] Inputs(Form form)
+        {
+            return All(form).OfType<cFunctionConfigure>().Single().ParmControls.OfType<cParameterCustomIndicator>().ToArray();
+        }
+
+        static void Choose(cParameterCustomIndicator input, string type)
+        {
+            var combo = (NComboBox)input.CBType.Parent;
+            combo.SelectedIndex = combo.FindStringExact(type);
+        }
+
+        [Fact]
+        public void CustomIndicatorInputsAreStoredShownAgainAndPassedByTheBuild()
+        {
+            var node = Indicators("RsiCross.ex4").Nodes.Cast<NTreeNode>().Single();
+            App.AnswerNext(DialogResult.OK, d => ((form_NewSystem)d).Value = "tbSysAlpha");
+            App.Execute("file-new");
+            var tab = (talvaRel.Classes.Drawing.DrawingTab)Globals.Active.ActiveDocument;
+            string system = Globals.Active.SelectedSystem.ElementGuid;
+            try
+            {
+                // period is typed and gets its type's default value; source is added after it, locked and given a value
+                App.AnswerNext(DialogResult.OK, form =>
+                {
+                    var period = Inputs(form).Single(p => p.PName == "ci_add_parameter");
+                    period.ValueTextBox.Text = "period";
+                    Choose(period, "Integer");
+                    SystemTests.Raise(All(period).OfType<LinkLabel>().Single(l => l.Text == "Add"), "OnClick", EventArgs.Empty);
+                    var source = Inputs(form).Single(p => p.PName == "Paramter1");
+                    source.ValueTextBox.Text = "source";
+                    Choose(source, "Double");
+                    All(source).OfType<NRadioButton>().Single(r => r.Text == "Lock").Checked = true;
+                    source.CBValue.Text = "0.5";
+                    All(form).OfType<NOptionButton>().Single(b => b.Text == "Done").PerformClick();
+                });
+                Run(node, "Configure Custom Indicator");
+
+                string copy;
+                using (var dal = new PlatformDAL<Function>())
+                {
+                    var function = dal.Table.Single(f => f.SystemGuid == system && f.Name == "RsiCross");
+                    copy = function.ElementGuid;
+                    Assert.Equal(new[] { "symbol:string=CHART", "timeframe:integer=CHART", "name:string=RsiCross", "period:int=0", "source:double=0.5", "mode:integer=0", "shift:integer=1" },
+                        function.Parameters.OrderBy(p => p.DisplayOrder).Select(p => p.Name + ":" + p.DataType + "=" + p.Value));
+                }
+
+                var drawn = talvaRel.Classes.Node.NodeFactory.Build("RsiCross", "function-icustom", "treeview", tab, new System.Drawing.PointF(20, 60), copy, Globals.Active.SelectedSystem.SystemGuid);
+                string[] shown = null;
+                App.AnswerNext(DialogResult.Cancel, form => shown = Inputs(form).Select(p => p.PName + ":" + p.PDataType + "=" + p.PValue).ToArray());
+                talvaRel.Classes.Node.Configure.CfgElement(drawn);
+                Assert.Equal(new[] { "period:int=0", "source:double=0.5", "mode:integer=0" }, shown);
+
+                BuildTests.Chain(tab, drawn);
+                talvaRel.Classes.Drawing.DrawingUtil.SaveAll();
+                Assert.Contains("icustom(CHART,CHART,RsiCross,0,0.5,0,1);", BuildTests.RunBuild()[1]);
+            }
+            finally
+            {
+                App.AnswerNext(DialogResult.Yes, d => App.AnswerNext(DialogResult.No));
+                App.Execute("file-close");
+            }
+        }
+
         [Fact]
         public void ImportIdfShowsTheChosenFile()
         {

@@ -300,20 +300,39 @@ namespace talvaRel.UX.Controls
             return value;
         }
         /// <summary>
+        /// The custom indicator's own inputs (the clones of its ci_add_parameter) from this
+        /// DisplayOrder on.
+        /// </summary>
+        private List<dtoVariable> InputsFrom(int displayOrder)
+        {
+            return m_function.Parameters.Where(v => v.DisplayOrder >= displayOrder && v.GetNvpValue("icustom") == "ci_add_parameter").ToList();
+        }
+
+        /// <summary>
         /// index must lie in 0..Count; Insert throws otherwise and the exception is only logged.
-        /// All controls are re-added so the new one shows at its list position.
+        /// All controls are re-added so the new one shows at its list position. The variable
+        /// joins the function's parameters at that place (DisplayOrder index + 1), and the inputs
+        /// from there on move one down.
         /// </summary>
         public void InsertParameter(dtoVariable variable, int index)
         {
           variable.Name = "Paramter" + m_customIndicatorParameterCount++;
             try
             {
+                variable.DisplayOrder = index + 1;
+                foreach (dtoVariable input in InputsFrom(variable.DisplayOrder))
+                    input.DisplayOrder++;
+                m_function.Parameters.Add(variable);
+
                 cParameterCustomIndicator pBase =
                     new cParameterCustomIndicator( variable, m_listBuilder, index, true, false) {ParentControl = this};
                 pBase.PName = variable.Name + ":";
                 pBase.PValue = variable.Value;
                 pBase.Dock = DockStyle.Top;
                 pBase.ReadOnly = variable.bReadOnly;
+                // its value and type are checked as the factory's panels are
+                m_parent.AddValidatorException(pBase.CBValue, ValidationException.EMPTY_ONLY);
+                m_parent.AddValidatorException(pBase.CBType, ValidationException.EMPTY_ONLY);
                 foreach (var p in m_parmControls)
                 {
                     this.Controls.Remove(p);
@@ -358,6 +377,12 @@ namespace talvaRel.UX.Controls
                 cParameterBase p = m_parmControls[index];
                 if (p != null)
                 {
+                    // the mirror of InsertParameter: the input at this place goes, the ones after
+                    // it move one up
+                    List<dtoVariable> inputs = InputsFrom(index + 1);
+                    m_function.Parameters.Remove(inputs.FirstOrDefault(v => v.DisplayOrder == index + 1));
+                    foreach (dtoVariable input in inputs)
+                        input.DisplayOrder--;
                     this.Controls.Remove(p);
                     m_parmControls.Remove(p);
                     // The counter goes down whether or not the removed control was a custom

@@ -97,10 +97,10 @@ namespace talvaRel.UX.Controls
             m_grouper.HeaderItem.ImageIndex = 0;
             m_grouper.HeaderItem.Text = variable.Value;
 
-            // Selecting index 0 guarantees the Lock setter has a valid item before any lookup
-            // succeeds.
+            // The variable's own type is selected; one the list does not name selects None, so the
+            // Lock setter always has a valid item.
             m_cbType.FillFromEnum(typeof(ParamterDataType));
-            m_cbType.SelectedIndex = 0;
+            PDataType = variable.DataType;
 
             m_tooltip.SetToolTip(this.Button, _T("Click to create a selection list for this parameter"));
             m_tooltip.SetToolTip(this.m_tbName, _T("Enter the name of this parameter"));
@@ -612,17 +612,28 @@ namespace talvaRel.UX.Controls
             }
         }
 
+        /// <summary>
+        /// The chosen type in the spelling Utils.GetParameterDataType reads, e.g. Integer gives
+        /// "int"; None keeps the variable's own type.
+        /// </summary>
         public override string PDataType
         {
             get
             {
-                return this.m_parameter.DataType;
+                ParamterDataType type = (ParamterDataType)Math.Max(0, m_cbType.SelectedIndex);
+                if (type == ParamterDataType.None)
+                    return this.m_parameter.DataType;
+                return type == ParamterDataType.Integer ? "int" : type == ParamterDataType.Boolean ? "bool" : type.ToString().ToLower();
             }
             set
             {
+                m_cbType.SelectedIndex = m_cbType.FindStringExact(Utils.GetParameterDataType(value).ToString());
             }
         }
 
+        /// <summary>
+        /// The name box; the ':' that callers append to a name is not part of it.
+        /// </summary>
         public override string PName
         {
             get
@@ -631,18 +642,22 @@ namespace talvaRel.UX.Controls
             }
             set
             {
+                this.m_tbName.Text = value.Replace(":", "");
             }
         }
 
-
+        /// <summary>
+        /// The value is chosen in Lock mode; until then the parameter keeps its own.
+        /// </summary>
         public override string PValue
         {
             get
             {
-                return "";
+                return m_rbLock.Checked ? this.m_cbValue.Text.Trim() : this.m_parameter.Value;
             }
             set
             {
+                this.m_cbValue.Text = value;
             }
         }
 
@@ -666,11 +681,16 @@ namespace talvaRel.UX.Controls
         }
 
         /// <summary>
-        /// Only the lock state is written back here, as "True" or "False".
+        /// Writes the lock state, as "True" or "False", the name and the type back to the
+        /// variable, which the configure control then finds by that name to take the value. A
+        /// new type gives it that type's default value.
         /// </summary>
         public override void Save()
         {
             m_parameter.AddNvp("locked", this.m_rbLock.Checked.ToString());
+            m_parameter.Name = PName;
+            if (m_parameter.DataType != PDataType)
+                m_parameter.DataType = PDataType;
         }
 
         public override bool IsParm
