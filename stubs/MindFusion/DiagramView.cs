@@ -205,7 +205,9 @@ namespace MindFusion.Diagramming.WinForms
                 m_dragNode.Bounds = new RectangleF( m_dragStart.X + p.X - m_downDoc.X, m_dragStart.Y + p.Y - m_downDoc.Y, m_dragStart.Width, m_dragStart.Height );
             else if (m_drag == Drag.Link)
                 Invalidate();
-            else if (ShowToolTips && e.Button == MouseButtons.None)
+            // Mono's ToolTip.Show needs the view to sit on a form, and a view whose tab was just
+            // closed can still get a mouse move
+            else if (ShowToolTips && e.Button == MouseButtons.None && TopLevelControl is Form)
             {
                 DiagramItem item = (DiagramItem)m_diagram.GetNodeAt( p, true ) ?? m_diagram.GetLinkAt( p, 4 / PixelsPerMm );
                 string text = item != null ? item.ToolTip : null;
