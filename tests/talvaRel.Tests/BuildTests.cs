@@ -217,6 +217,7 @@ namespace talvaRel.Tests
                 typeof(Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(errors, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
                 Assert.Contains("error 106: '(' is not closed", shown);
+                Globals.Message.Clear();
                 Globals.Forms.PinWindows(true);
             }
             finally { CloseSystem(); }

@@ -162,7 +162,7 @@ namespace talvaRel.Tests
             // rows are chosen in the shown list
             Globals.Forms.PanelOutputTaskList.Display();
             Application.DoEvents();
-            errors.Items[1].Selected = true;
+            errors.Items.Cast<ListViewItem>().Single(i => i.Text == "Compiler value not defined").Selected = true;
             string shown = null;
             App.AnswerNext(DialogResult.OK, d => shown = string.Concat(All(d).Select(c => c.GetType().GetField("Markup")?.GetValue(c))));
             Raise(errors, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
