@@ -145,4 +145,3 @@ int sqlite3_open16_interop(const char *file, const char *vfs, int flags, int ext
    (config_none/int/log, db_config_charptr/int_refint/intptr_two_ints), so these pass the words on. */
 int sqlite3_config_none(int op, void *a, void *b) { return sqlite3_config(op, a, b); }
 int sqlite3_db_config_charptr(sqlite3 *db, int op, void *a, void *b, void *c) { return sqlite3_db_config(db, op, a, b, c); }
-
