@@ -214,8 +214,7 @@ namespace talvaRel.Tests
                 row.Selected = true;
                 string shown = null;
                 App.AnswerNext(DialogResult.OK, d => shown = string.Concat(Controls(d).Select(c => c.GetType().GetField("Markup")?.GetValue(c))));
-                typeof(Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(errors, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
+                SystemTests.Raise(errors, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
                 Assert.Contains("error 106: '(' is not closed", shown);
                 Globals.Message.Clear();
                 Globals.Forms.PinWindows(true);
