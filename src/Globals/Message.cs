@@ -39,6 +39,12 @@ namespace Globals
         {
             if( OutputStatus != null )
             {
+                Control ui = OutputTextBox != null ? (Control)OutputTextBox : OutputListView;
+                if( ui != null && ui.InvokeRequired )
+                {
+                    ui.Invoke( new StringArgReturningVoidDelegate( WriteStatus ), new object[] { message } );
+                    return;
+                }
                 // Control characters become spaces one for one, so a multi-line message fits the
                 // single-line panel: "a\r\nb" shows as "a  b".
                 string txt = ReplaceNonPrintableCharacters( message, ' ' );
@@ -187,7 +193,8 @@ namespace Globals
                 OutputTextBox.Refresh();
             }
 
-            OutputStatus.Text = String.Empty;
+            if (OutputStatus != null)
+                OutputStatus.Text = String.Empty;
         }
 
         /// <summary>
@@ -238,11 +245,17 @@ namespace Globals
         /// </summary>
         private static void ShowWarningsAndErrors(MessageType type, string message, string source)
         {
+            if (OutputListView != null && OutputListView.InvokeRequired)
+            {
+                OutputListView.Invoke(new MethodInvoker(delegate { ShowWarningsAndErrors(type, message, source); }));
+                return;
+            }
+
             if (type == MessageType.BuildError)
-                errors++;
+                System.Threading.Interlocked.Increment(ref errors);
 
             if (type == MessageType.BuildWarning)
-                warnings++;
+                System.Threading.Interlocked.Increment(ref warnings);
 
             // build the list of errors and warnings
             if (OutputListView != null)
