@@ -59,9 +59,8 @@ namespace Globals
         }
 
         /// <summary>
-        /// Pairs translations with English originals by their position after both lists are sorted
-        /// by OriginalText. This only works when every language holds exactly the same set of
-        /// original texts.
+        /// Pairs each translation with the original text stored on the same row. A language is
+        /// used only when it holds as many entries as English.
         /// </summary>
         public static void BuildLanguageTables()
         {
@@ -82,6 +81,7 @@ namespace Globals
                     {
                         // ricerca le traduzioni per quel linguaggio
                         System.Collections.Generic.List<string> translatedList = dal.Table.Where(i => i.Culture == lang).OrderBy(i => i.OriginalText).Select(i => i.TranslatedText).ToList();
+                        System.Collections.Generic.List<string> langOriginalList = dal.Table.Where(i => i.Culture == lang).OrderBy(i => i.OriginalText).Select(i => i.OriginalText).ToList();
                         // A language whose count differs is skipped entirely, and its text stays
                         // in English.
                         if (englishOriginalList.Count != translatedList.Count)
@@ -93,7 +93,7 @@ namespace Globals
                             // A duplicate original text makes Add throw. The outer catch then
                             // stops all remaining languages.
                             for (int i = 0; i < englishOriginalList.Count; i++)
-                                hashtable.Add(englishOriginalList[i], translatedList[i]);
+                                hashtable.Add(langOriginalList[i], translatedList[i]);
 
                             // cache la hashtable
                             _languageTable.Add(lang, hashtable);
