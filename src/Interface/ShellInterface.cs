@@ -220,7 +220,7 @@ namespace Interface
                     response.Model = resp.Model;
                     response.Cost = resp.Usage?.Total_Tokens;
                     response.ChoiceText = resp.Choices[0].text;
-                    SaveTokens(Globals.Active.SelectedSystem.Name, resp.Model, resp.Usage);
+                    SaveTokens(Globals.Active.SelectedSystem?.Name, resp.Model, resp.Usage);
                     PopulateAiResponse(response);
                 }
             }
