@@ -333,7 +333,7 @@ namespace Shell.Classes.Drawing
                             // The caption is read as "name = value", and only the text before the
                             // '=' is matched against parameter names. A caption with no '=' is
                             // used whole.
-                            var name = ix < 0 ? diagramTableNode.CaptionPlainText : diagramTableNode.CaptionPlainText.Substring(0, ix-1).Trim();
+                            var name = ix < 0 ? diagramTableNode.CaptionPlainText : diagramTableNode.CaptionPlainText.Substring(0, ix).Trim();
                             uxDtoVariable variable = parameters.Where(i => i.Name == name).FirstOrDefault();
                             if (variable != null)
                             {
