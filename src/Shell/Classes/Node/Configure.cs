@@ -70,7 +70,7 @@ namespace Shell.Classes.Node
                     {
                         // A read-only loop can still be saved under a different name, which acts
                         // as a save-as. Only an unchanged name is refused.
-                        if (dtoLoop.bReadOnly && originalName == dtoLoop.Name)
+                        if (dtoLoop.bReadOnly && originalName == (form.ExtensionData as uxDtoLoop).Name)
                         {
                             MessageBox.Show(dtoLoop.Name + " is read-only. Not saved.");
                             return;
@@ -214,7 +214,7 @@ namespace Shell.Classes.Node
                     // name so that saving creates an editable copy. bAllowClone and bReadOnly are
                     // cleared on that copy. If the names already differ, the function is already a
                     // system copy and keeps its name.
-                    if(dtoFunc.Name != dtoFunc.LibraryFunctionName)
+                    if(dtoFunc.Name == dtoFunc.LibraryFunctionName)
                     {
                         dtoFunc.Name = platformService.GetNextName(dtoFunc.Name);
                         dtoFunc.bAllowClone = false;
@@ -699,7 +699,7 @@ namespace Shell.Classes.Node
                     {
                         // Read-only logic blocks follow the same rule as loops: a rename is
                         // allowed and keeps the original untouched.
-                        if (dtoLogic.bReadOnly && originalName == dtoLogic.Name)
+                        if (dtoLogic.bReadOnly && originalName == (form.ExtensionData as uxDtoLogic).Name)
                         {
                             MessageBox.Show(dtoLogic.Name + " is read-only. Not saved.");
                             return;
