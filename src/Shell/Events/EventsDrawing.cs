@@ -49,15 +49,16 @@ namespace Shell.Events
                 if (save) Shell.Classes.Drawing.DrawingUtil.SaveAll();
 
                 // Collects the tabs to close first, because removing documents while iterating the
-                // manager's collection would change it mid-loop. Tabs tagged "welcome" and the tab
-                // being closed are kept out, but only when their Tag is set.
+                // manager's collection would change it mid-loop. The welcome tab and the tab
+                // being closed are kept out.
                 List<NUIDocument> openDocs = new List<NUIDocument>();
                 foreach (var doc in Globals.Active.DocumentManager.Documents)
                 {
+                    if (doc == e.Document) continue;
+                    if (doc.Client != null && doc.Client == Globals.Forms.Welcome) continue;
                     if (doc.Tag != null)
                     {
                         if (doc.Tag.ToString().ToLower() == "welcome") continue;
-                        if (doc == e.Document) continue;
                     }
                     openDocs.Add(doc);
                 }
