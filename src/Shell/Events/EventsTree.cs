@@ -1067,10 +1067,11 @@ namespace Shell.Events
                         if (Caption.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                         {
                             var cur = Cursor.Current;
-                            // The cursor is not restored if ExportSystem throws.
+                            // The cursor is restored even if ExportSystem throws; the error is logged.
                             Cursor.Current = Cursors.WaitCursor;
-                            Globals.Active.PlatformService.ExportSystem(Globals.Active.SelectedSystem.SystemGuid, Caption.FileName);
-                            Cursor.Current = cur;
+                            try { Globals.Active.PlatformService.ExportSystem(Globals.Active.SelectedSystem.SystemGuid, Caption.FileName); }
+                            catch (Exception x) { Globals.Message.Log(x); }
+                            finally { Cursor.Current = cur; }
                         }
                     }
                 }
@@ -1207,10 +1208,9 @@ namespace Shell.Events
                     DefaultValue = ob.DefaultValue
                 });
                 var f1 = new form_Option((IShellService)Globals.Active.ShellService, Globals.Active.PlatformService, lOptions);
-                f1.ShowDialog();
-
-                // Changed options are saved however the dialog closes, Cancel included.
-                Globals.Active.PlatformService.SetOptions(f1.ChangedOptions);
+                // Changed options are saved only when the dialog closes with OK.
+                if (f1.ShowDialog() == DialogResult.OK)
+                    Globals.Active.PlatformService.SetOptions(f1.ChangedOptions);
 
                 f1.Dispose();
 
