@@ -284,7 +284,7 @@ namespace Shell
                     search.Treeview = tree;
                     expander.Size = search.Size;
                     expander.DrawBorder = false;
-                    expander.Controls.Add(new cToolBoxSearch(item.Tag));
+                    expander.Controls.Add(search);
                     // Adding the tree to the expander moves it out of the band, because a WinForms
                     // control has only one parent. The tree ends up inside the explorer expander,
                     // not directly in the band.
