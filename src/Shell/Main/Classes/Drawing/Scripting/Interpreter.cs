@@ -91,7 +91,9 @@ namespace Shell.Main.Classes.Drawing.Scripting
             }
             catch (Exception ex)
             {
+                m_errorMessage = ex.Message;
                 ShellService.Instance.Log("error", ex.Message);
+                return false;
             }
             finally
             {
