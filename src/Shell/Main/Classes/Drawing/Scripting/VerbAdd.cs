@@ -67,7 +67,7 @@ namespace Shell.Main.Classes.Drawing.Scripting
                             {
                                 // Needs seven tokens: add function {function} {name} at {x} {y};
                                 // tokens 5 and 6 are the coordinates.
-                                if (tokens.Length > 5)
+                                if (tokens.Length > 6)
                                 {
                                     AddFunction(tokens);
                                 }
@@ -209,7 +209,7 @@ namespace Shell.Main.Classes.Drawing.Scripting
         }
 
         /// <summary>
-        /// Exceptions here set ErrorMessage but are not rethrown, so Execute still returns true.
+        /// Exceptions here set ErrorMessage and are rethrown, so Execute returns false.
         /// </summary>
         void AddVariable(string[] tokens)
         {
@@ -237,11 +237,12 @@ namespace Shell.Main.Classes.Drawing.Scripting
             catch (Exception ex)
             {
                 ErrorMessage = "Error in:[" + m_line + "]:" + ex.Message;
+                throw;
             }
         }       
 
         /// <summary>
-        /// Like AddVariable, failures only set ErrorMessage and Execute still reports success.
+        /// Like AddVariable, failures set ErrorMessage and are rethrown, so Execute reports failure.
         /// </summary>
         void AddLogic(string[] tokens)
         {
@@ -268,6 +269,7 @@ namespace Shell.Main.Classes.Drawing.Scripting
             catch (Exception ex)
             {
                 ErrorMessage = "Error in:[" + m_line + "]:" + ex.Message;
+                throw;
             }
         }       
 
