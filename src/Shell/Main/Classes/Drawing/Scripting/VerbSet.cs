@@ -165,8 +165,8 @@ namespace Shell.Main.Classes.Drawing.Scripting
         }
 
         /// <summary>
-        /// Needs at least four space-separated words, so "set variable x:value=1" falls through and
-        /// returns true without doing anything.
+        /// Needs at least three space-separated words; fewer fall through and return true without
+        /// doing anything.
         /// </summary>
         public bool SetVariable()
         {
@@ -175,7 +175,7 @@ namespace Shell.Main.Classes.Drawing.Scripting
             try
             {
                 string[] sline = m_line.Split(' ');
-                if (sline.Count() > 3)
+                if (sline.Count() > 2)
 
                 {
                     string nsyntax = sline[2].Trim();
