@@ -120,9 +120,9 @@ namespace Shell.Main.Classes.Drawing.Scripting
 
             string newGuid = dtoFunc.ElementGuid;
 
-            // Reloads the original by name in the selected system to check its parameters still
+            // Reloads the original by name in the platform scope to check its parameters still
             // point at the platform guid.
-            uxDtoFunction cloned = m_platformService.GetFunctionByName(functionName, Globals.Active.SelectedSystem.Name);
+            uxDtoFunction cloned = m_platformService.GetFunctionByName(functionName, "nosys");
 
             if (cloned.Parameters.Count() != paramCount)
             {
@@ -175,7 +175,7 @@ namespace Shell.Main.Classes.Drawing.Scripting
                 retValue = false;
             }
 
-            dtoVars = m_platformService.GetVariablesByFunctionParameterGuid(sysGuid);
+            dtoVars = m_platformService.GetVariablesByFunctionParameterGuid(newGuid);
 
             if (dtoVars.Count() != 0)
             {
