@@ -96,7 +96,7 @@ namespace Shell.Main
         {
             List<uxDtoFunction> list = m_platformService.GetTreeviewFunctions();
 
-            Parallel.Invoke(() =>
+            Array.ForEach(new Action[] { () =>
             {
                 NTreeViewEx treeView = FormFactory.ToolBoxTreeviews.Where(t => t.Tag.ToString().EndsWith("function")).FirstOrDefault();
                 foreach (uxDtoElement item in list)
@@ -115,7 +115,7 @@ namespace Shell.Main
                     TreeUtil.AddTreeNode(element, ref treeView);
                 }
             }
-         );
+         }, a => a());
         }
 
         private string _T(string text)
@@ -307,9 +307,10 @@ namespace Shell.Main
                         if (item.DisplayOrder > 0)
                         {
                             command_context.Contexts.Add(Globals.Forms.CommandBarsManager.Contexts.ContextFromID(item.Id));
-                            Globals.Forms.CommandBarsManager.Contexts.Add(command_context);
                         }
                     }
+                    if (ret.Any(i => i.DisplayOrder > 0))
+                        Globals.Forms.CommandBarsManager.Contexts.Add(command_context);
                 }
 
 
@@ -380,7 +381,8 @@ namespace Shell.Main
                                 string[] items = commmand.Items.Split('|');
 
                                 if (items.Count() > 0)
-                                    cc.Items.Add(items[0]);
+                                    foreach (string entry in items)
+                                        cc.Items.Add(entry);
 
                             }
                             cc.ComboBox.SelectedIndex = 0;
