@@ -155,6 +155,7 @@ namespace talvaRel.BLL
                                 }
                             }
                         }
+                        int stepEnd = step.Step + step.StepRange - 1;
                         foreach (Function drawing in _drawings)
                         {
                             // Moves the step counter forward by one per drawing until StepRange is
@@ -162,7 +163,7 @@ namespace talvaRel.BLL
                             // the first report is 31 and the counter becomes 32; once the counter
                             // reaches 40, it stays there. This changes step.Step itself, so the
                             // end-of-step report uses the moved value.
-                            progress.Report(new BuildProgress { Status = _T("Found") + ":" + drawing.Name + Environment.NewLine, Step = (step.Step + 1 >= (step.Step + step.StepRange)) ? step.Step : step.Step++ });
+                            progress.Report(new BuildProgress { Status = _T("Found") + ":" + drawing.Name + Environment.NewLine, Step = (step.Step >= stepEnd) ? step.Step : step.Step++ });
                         }
                     }
                     break;
@@ -173,10 +174,11 @@ namespace talvaRel.BLL
 
                         cXmlEngine engine = new cXmlEngine(progress, step.Step, step.Step + step.StepRange);
 
+                        int stepEnd = step.Step + step.StepRange - 1;
                         foreach (talvaRel.Model.Function drawing in _drawings)
                         {
                             _xmlList.Add(new XmlData { Name = drawing.Name, Guid = drawing.ElementGuid, Xml = engine.GetXml(new dtoFunction().Set(drawing)) });
-                            progress.Report(new BuildProgress { Status = _T("XML Generated") + ":" + drawing.Name + Environment.NewLine, Step = (step.Step + 1 >= (step.Step + step.StepRange)) ? step.Step : step.Step++ });
+                            progress.Report(new BuildProgress { Status = _T("XML Generated") + ":" + drawing.Name + Environment.NewLine, Step = (step.Step >= stepEnd) ? step.Step : step.Step++ });
                         }
                     }
                     break;
@@ -186,12 +188,13 @@ namespace talvaRel.BLL
                         _itlTable.Clear();
                         cItlEngine engine = new cItlEngine(progress, step.Step, step.Step + step.StepRange);
 
+                        int stepEnd = step.Step + step.StepRange - 1;
                         foreach (XmlData xml in _xmlList)
                         {
                             // Keys are drawing element guids. Hashtable.Add throws when two XML
                             // entries share a guid.
                             _itlTable.Add(xml.Guid, engine.GetItlList(xml.Xml));
-                            progress.Report(new BuildProgress { Status = _T("XML Generated") + ":" + xml.Name + Environment.NewLine, Step = (step.Step + 1 >= (step.Step + step.StepRange)) ? step.Step : step.Step++ });
+                            progress.Report(new BuildProgress { Status = _T("XML Generated") + ":" + xml.Name + Environment.NewLine, Step = (step.Step >= stepEnd) ? step.Step : step.Step++ });
                         }
                     }
                     break;
