@@ -68,9 +68,9 @@ namespace talvaRel.BLL.Engines
                 string mqlincluifolder = options.GetValue("Include Folder");
                 if (!string.IsNullOrEmpty(mqlincluifolder))
                 {
-                    // The include folder is appended unquoted, so a path with spaces splits into
-                    // separate arguments.
-                    includefolder = " /i:" + mqlincluifolder;
+                    // The include folder is appended quoted, so a path with spaces stays one
+                    // argument.
+                    includefolder = " /i:\"" + mqlincluifolder + "\"";
                 }
                 string flags = options.GetValue("Compiler Flags");
                 if (!string.IsNullOrEmpty(flags))
