@@ -289,6 +289,11 @@ namespace talvaRel.Tests
         public void ExportShowsTheJsonWritesTheFileAndSavesTheEdits()
         {
             var function = Fn("fnExport", System("tbExport"));
+            using (var dal = new PlatformDAL<Function>())
+            {
+                dal.Table.First(f => f.ElementGuid == function.ElementGuid).Comment = "Help: {a} [b]";
+                dal.SaveChanges();
+            }
             string file = Path.Combine(Globals.Folder.Elements, "fnExport.json");
             App.AnswerNext(DialogResult.OK, d =>
             {
@@ -310,6 +315,7 @@ namespace talvaRel.Tests
 
             Assert.Contains(file, shown);
             Assert.Equal("2.0", Row<Function>(function.ElementGuid).Version);
+            Assert.Equal("Help: {a} [b]", Row<Function>(function.ElementGuid).Comment);
             Assert.Contains("\"Name\":\"fnExport\"", File.ReadAllText(file));
         }
 

@@ -107,6 +107,7 @@ namespace talvaRel.BLL.Engines
                 .Select(a => new
                 {
                     a.ch,
+                    a.quotes,
                     lineBreak = (a.ch == ',') && (a.quotes % 2 == 0) ? 
                                     string.Concat(a.ch.ToString(), Environment.NewLine, string.Concat(Enumerable.Repeat(INDENT_STRING, indentation))) : null
                 })
@@ -114,14 +115,15 @@ namespace talvaRel.BLL.Engines
                 {
                     a.ch,
                     a.lineBreak,
-                    openChar = (a.ch == '{' || a.ch == '[') ? 
+                    a.quotes,
+                    openChar = (a.ch == '{' || a.ch == '[') && (a.quotes % 2 == 0) ? 
                             a.ch+Environment.NewLine+ string.Concat(Enumerable.Repeat(INDENT_STRING, ++indentation)) : a.ch .ToString()
                 }).Select(a => new
                 {
                     a.ch,
                     a.lineBreak,
                     a.openChar,
-                    closeChar = (a.ch == '}' || a.ch == ']') ?
+                    closeChar = (a.ch == '}' || a.ch == ']') && (a.quotes % 2 == 0) ?
                         Environment.NewLine + string.Concat(Enumerable.Repeat(INDENT_STRING, --indentation)) + a.ch : a.ch.ToString()
                 })
                 .Select(a => a.lineBreak == null ?    
