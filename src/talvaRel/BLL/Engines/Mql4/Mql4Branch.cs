@@ -122,10 +122,10 @@ namespace talvaRel.BLL.Engines.Mql4
             string mqlop = GetMqlOpenParenthesis(condition.NumOpenParenthesis);
             string mqlcp = GetMqlCloseParenthesis(condition.NumCloseParenthesis);
 
-            // A crossover replaces the whole row, so its parentheses counts are ignored.
+            // A crossover replaces the operands and operator, wrapped in the row's parentheses.
             if (condition.Operator.ToUpper() == "CROSS_UP" || condition.Operator.ToUpper() == "CROSS_DOWN")
             {
-                mqlrow += GetMqlCrossOver(condition);
+                mqlrow += mqlop + " " + GetMqlCrossOver(condition) + " " + mqlcp;
             }
             else
             {
@@ -289,9 +289,10 @@ namespace talvaRel.BLL.Engines.Mql4
                         // without shift being a default value for a parameter the function call will not return the correct value
                         // so this shift is only used for the second period
                         var parameter = function.Parameters.Where(p => p.Name.ToLower() == "shift").FirstOrDefault();
-                        // Throws when the function has no "shift" parameter; its value gets "+1"
+                        // When the function has a "shift" parameter, its value gets "+1"
                         // appended as text, for example "0" becomes "0+1".
-                        parameter.Value += "+1"; // add +1 to shift
+                        if (parameter != null)
+                            parameter.Value += "+1"; // add +1 to shift
                         
                         // important so the name of this local variable doesn't conflict with the main name
                         function.ReturnType = "void"; 
