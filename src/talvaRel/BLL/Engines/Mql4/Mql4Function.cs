@@ -22,7 +22,7 @@ namespace talvaRel.BLL.Engines.Mql4
             // A function returning void gets no return variable; any other return type stores its
             // result in the function name prefixed with '_', e.g. "GetSignal" becomes
             // "_GetSignal".
-            m_returnVariableName = (m_function.ReturnType == "void") ? "" : "_" + m_function.Name;
+            m_returnVariableName = (string.IsNullOrEmpty(m_function.ReturnType) || m_function.ReturnType == "void") ? "" : "_" + m_function.Name;
 
             if (m_function.CodeType == "native-snippet")
                 MQL = ""; //we'll handle this differently...
@@ -60,7 +60,7 @@ namespace talvaRel.BLL.Engines.Mql4
             get
             {
                 //wa create a '_' version of the variable.
-                return (new Mql4Variable(new dtoVariable { Name = m_returnVariableName, DataType = m_function.ReturnType }));
+                return (new Mql4Variable(new dtoVariable { Name = m_returnVariableName, DataType = string.IsNullOrEmpty(m_function.ReturnType) ? "void" : m_function.ReturnType }));
             }
         }
 
