@@ -43,16 +43,21 @@ namespace talvaRel.BLL.Engines.Mql4
                 string[] lines = prototype.Split(System.Environment.NewLine.ToCharArray());
 
                 if (lines.Count() > 0 && lines[0].Contains(_depend))
+                {
                     CreateDependency(dtoFunc, lines[0]);
+                    lines = lines.Skip(1).ToArray();
+                }
 
                 if (lines.Count() > 0)
-                    prototype = string.Join("\n", lines);
+                    prototype = string.Join("\n", lines).Trim();
+                else
+                    prototype = string.Empty;
 
                 if (string.IsNullOrWhiteSpace(prototype))
                     return;
 
-                // The return type is the text before the first space, so a prototype with a
-                // leading dependency line takes "//depend:..." as its return type.
+                // The return type is the text before the first space; a leading dependency
+                // line has already been removed from the prototype.
                 string[] values = prototype.Split(' ');
                 if (values.Count() > 0)
                 {
@@ -89,13 +94,18 @@ namespace talvaRel.BLL.Engines.Mql4
                                 name = name.Substring(0, iequal).Trim();
                             }
 
-                            string[] sides = name.Split(' ');
-                            // Only parameters written as "type name" are kept, so forms like
-                            // "const int x" or "int& x" are left out.
-                            if (sides.Length == 2)
+                            string[] sides = name.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                            // Parameters are written as "type name"; qualifiers and a reference
+                            // mark, as in "const int x" or "int &x", stay with the type.
+                            if (sides.Length >= 2)
                             {
-                                string t = sides[0].Trim();
-                                string pn = sides[1].Trim();
+                                string t = string.Join(" ", sides.Take(sides.Length - 1)).Trim();
+                                string pn = sides[sides.Length - 1].Trim();
+                                if (pn.StartsWith("&"))
+                                {
+                                    t += "&";
+                                    pn = pn.Substring(1);
+                                }
 
                                 // get the enum for this parameter
                                 var parm = dtoFunc.Parameters.Where(v => v.Name == pn).FirstOrDefault();
@@ -162,7 +172,8 @@ namespace talvaRel.BLL.Engines.Mql4
                         foreach (var p in dtoFunc.Parameters)
                         {
                             // A value is carried over by name first; otherwise it is taken from
-                            // the old parameter at the same position, which can be null.
+                            // an old parameter at the same position whose name no longer exists,
+                            // when that holds a value, else the parsed default is kept.
                             string val = prevParameters
                                 .Where(i => i.Name == p.Name)
                                 .Select(i => i.Value)
@@ -171,10 +182,14 @@ namespace talvaRel.BLL.Engines.Mql4
                             if (!string.IsNullOrWhiteSpace(val))
                                 p.Value = val;
                             else
-                                p.Value = prevParameters
-                                    .Where(i => i.DisplayOrder == p.DisplayOrder)
+                            {
+                                string posVal = prevParameters
+                                    .Where(i => i.DisplayOrder == p.DisplayOrder && dtoFunc.Parameters.All(n => n.Name != i.Name))
                                     .Select(i => i.Value)
                                     .FirstOrDefault();
+                                if (!string.IsNullOrWhiteSpace(posVal))
+                                    p.Value = posVal;
+                            }
                         }
                     }
                 }
