@@ -129,6 +129,14 @@ namespace talvaRel.Tests
             try
             {
                 DrawSystem("buildsys");
+                using (var variables = new PlatformDAL<Variable>())
+                using (var messages = new PlatformDAL<talvaRel.Model.Message>())
+                {
+                    string level = variables.Table.First(v => v.Name == "level" && v.SystemGuid == Globals.Active.SelectedSystem.SystemGuid).ElementGuid;
+                    messages.Table.Add(new talvaRel.Model.Message { ElementGuid = level, Type = "this.m_cmData.CheckBoxSendMessage", bEnabled = 1, MessageId = 100 });
+                    messages.Table.Add(new talvaRel.Model.Message { ElementGuid = level, Type = "this.m_cmData.CheckBoxThisValue", bEnabled = 1, MessageId = 200 });
+                    messages.SaveChanges();
+                }
                 string[] build = RunBuild();
                 string mq4 = Path.Combine(Globals.Folder.Base, "experts", "buildsys.mq4");
                 string code = File.ReadAllText(mq4);
@@ -140,10 +148,10 @@ namespace talvaRel.Tests
                 Assert.Contains("void OnTick()", Output);
                 foreach (string part in new[] { "int OnInit()", "void OnDeinit(const int reason)", "double level = 0;", "double _iMA = 0.0;",
                     "_helper =helper();", "_iMA =iMA(CHART,PERIOD_CURRENT,14,0,MODE_SMA,PRICE_CLOSE,1);", "level = 1.5;",
-                    "if ( ( level > _iMA ))", "Print(\"\");", "}\nelse\n{", "int helper()", "return (0);" })
+                    "if ( ( level > _iMA ))", "Print(\"\");", "DoubleToStr(level, 6));\nPrint(", "}\nelse\n{", "int helper()", "return (0);" })
                     Assert.Contains(part, code.Replace(Environment.NewLine, "\n"));
                 string onTick = code.Substring(code.IndexOf("void OnTick()"));
-                var order = new[] { "_helper =", "_iMA =", "level = 1.5", "if (", "Print(", "else" }.Select(t => onTick.IndexOf(t));
+                var order = new[] { "_helper =", "_iMA =", "level = 1.5", "if (", "Print(\"\")", "else" }.Select(t => onTick.IndexOf(t));
                 Assert.Equal(order.OrderBy(i => i), order);
                 Assert.True(File.Exists(Path.ChangeExtension(mq4, ".ex4")));
                 Assert.Equal(code, File.ReadAllText(Path.Combine(eaOutput, "buildsys.mq4")));

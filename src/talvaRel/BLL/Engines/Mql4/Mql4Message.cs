@@ -134,7 +134,7 @@ namespace talvaRel.BLL.Engines.Mql4
                     case "this.m_cmData.CheckBoxThisValue":
                         string thisValue = GetMessageElementValue();
 
-                        mql += msgVarName + " = StringConcatenate(" + msgVarName + "," + thisValue + ",\n);\n";
+                        mql += msgVarName + " = StringConcatenate(" + msgVarName + "," + thisValue + ");\n";
 
                         // this line is for log testing
                         mql += "Print(" + thisValue + ");\n";
@@ -143,7 +143,7 @@ namespace talvaRel.BLL.Engines.Mql4
                     case "this.m_cmData.CheckBoxLastError":
                         string lastError = "\"LastError: \",ErrorDescription(GetLastError())";
 
-                        mql += msgVarName + " = StringConcatenate(" + msgVarName + "," + lastError + ",\n);\n";
+                        mql += msgVarName + " = StringConcatenate(" + msgVarName + "," + lastError + ");\n";
 
                         // this line is for testing
                         mql += "Print(" + lastError + ");\n";
@@ -180,7 +180,15 @@ namespace talvaRel.BLL.Engines.Mql4
 
                         // A fresh numbered counter name is used per call, so the limit holds per
                         // generated message rather than across all notifications.
-                        string notificationCountVarName = GetVariableName(m_element.Name + "_si_notify_count");
+                        string notificationCountVarName = Mql4Utils.GetNextName(m_element.Name + "_si_notify_count");
+                        m_dependencies.Add(new Mql4Variable(new dtoVariable
+                        {
+                            Name = notificationCountVarName,
+                            DataType = "integer",
+                            Type = "variable",
+                            ElementGuid = Guid.NewGuid().ToString(), // not null elemnt guid
+                            VarType = "global"
+                        }));
 
                         mql += "if( " + notificationCountVarName + " < " + notificationCount + ")\n{\n";
                         mql += "SendNotification(" + msgVarName + ");\n";
@@ -194,8 +202,7 @@ namespace talvaRel.BLL.Engines.Mql4
         }
 
         /// <summary>
-        /// Every name produced here is registered as a global string variable dependency, including
-        /// the notify counter, which is compared against a number in the generated code.
+        /// Every name produced here is registered as a global string variable dependency.
         /// </summary>
         private string GetVariableName(string basename, bool global = false)
         {
