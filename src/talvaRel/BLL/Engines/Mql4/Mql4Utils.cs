@@ -20,13 +20,14 @@ namespace talvaRel.BLL.Engines.Mql4
         /// <returns></returns>
         public static string GetNextName(string basename)
         {
-            // The loop body only runs when a name already exists, and the name it returns is never
-            // added, so a later call with the same basename can return the same name again.
+            // The loop steps past names that already exist, and the name it returns is added, so a
+            // later call with the same basename gets the next free number.
             int i = 0;
             while (_nextNames.Contains(basename + (++i).ToString()))
             {
                 _nextNames.Add(basename + i.ToString());
             }
+            _nextNames.Add(basename + i.ToString());
             return basename + i.ToString();
         }
 
