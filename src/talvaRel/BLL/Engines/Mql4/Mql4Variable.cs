@@ -137,7 +137,7 @@ namespace talvaRel.BLL.Engines.Mql4
                     }
                     else if (m_variable.Offset.Action.Contains("*"))
                     {
-                        _value = "( " + m_variable.Value;
+                        _value = m_variable.Value + " * ( " + m_variable.Offset.OffsetValue;
                     }
 
                     if (m_variable.Offset.Point.ToLower().Contains("*"))
