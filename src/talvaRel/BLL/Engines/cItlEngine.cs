@@ -48,7 +48,7 @@ namespace talvaRel.BLL.Engines
                             // functions go into one list in document order.
                             ReadXml(xml, guid, ref ecodeTable, ref itlRows);
                         }
-                    } while (tr.Read());
+                    } while (!tr.EOF);
                     tr.Close();
                 }
             }
@@ -126,18 +126,14 @@ namespace talvaRel.BLL.Engines
                 xmlDoc.XmlResolver = null;
                 xmlDoc.LoadXml(xml);
 
-                // Searches only the direct children of the first node; it is assumed to be the
-                // root element.
-                XmlNode node = xmlDoc.FirstChild.FirstChild;
-                do
+                // Searches every FUNCTION element in the document, at any depth.
+                foreach (XmlNode node in xmlDoc.GetElementsByTagName(XML_DEFS.FUNCTION))
                 {
                     if (GetGuid(node) == parentGuid)
                     {
                         ReadNodeRecursive(node, parentGuid, ref ecodetable, ref lines);
                     }
-                    XmlNode prev = node.NextSibling;
-                    node = prev;
-                } while (node != null);
+                }
             }
             catch(Exception ex)
             {
