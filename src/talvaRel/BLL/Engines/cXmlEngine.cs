@@ -57,7 +57,7 @@ namespace talvaRel.BLL.Engines
                     writer.Close();
                 }
             }
-            catch (Exception e) { Log(e); }
+            catch (Exception e) { Log(e); throw; }
 
             Log(DateTime.Now, _T("End Xml") + ": " + dtoFunc.Name, false, false);
       
@@ -105,7 +105,7 @@ namespace talvaRel.BLL.Engines
                 }
             }
 
-            if (elem == null) { Log(@"element not found:" + seed.Caption); }
+            if (elem == null) { Log(@"element not found:" + seed.Caption); return; }
 
             writer.WriteStartElement(elem.Type);
 
