@@ -94,12 +94,12 @@ namespace talvaRel.BLL
 
         public bool Equals(dtoMessage p)
         {
-            return base.Equals(p);
+            return this.Equals((object)p);
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unchecked((MessageString ?? "").GetHashCode() * 31 + MessageId);
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ namespace talvaRel.BLL
         {
             if (obj == null) return false;
             if (this.GetType() != obj.GetType()) return false;
-            if (!base.Equals(obj)) return false;
+            if (Object.ReferenceEquals(this, obj)) return true;
             dtoNVP p = obj as dtoNVP;
             if (Name != p.Name) return false;
             if (Value != p.Value) return false;
@@ -169,7 +169,7 @@ namespace talvaRel.BLL
 
         public bool Equals(dtoNVP p)
         {
-            return base.Equals(p);
+            return this.Equals((object)p);
         }
 
         public override int GetHashCode()
@@ -241,12 +241,17 @@ namespace talvaRel.BLL
         {
             if (obj == null) return false;
             if (this.GetType() != obj.GetType()) return false;
+            dtoOffset p = obj as dtoOffset;
+            if (Action != p.Action) return false;
+            if (OffsetValue != p.OffsetValue) return false;
+            if (Point != p.Point) return false;
+            if (!bOffsetEnabled.Equals(p.bOffsetEnabled)) return false;
             return true;
         }
 
         public bool Equals(dtoOffset p)
         {
-            return base.Equals(p);
+            return this.Equals((object)p);
         }
 
         public override int GetHashCode()
@@ -328,12 +333,12 @@ namespace talvaRel.BLL
 
         public bool Equals(dtoTag p)
         {
-            return base.Equals(p);
+            return this.Equals((object)p);
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unchecked((Name ?? "").GetHashCode() * 31 + (Value ?? "").GetHashCode());
         }
 
         public static bool operator ==(dtoTag a, dtoTag b)
@@ -625,7 +630,7 @@ namespace talvaRel.BLL
 
         public bool Equals(dtoVariable p)
         {
-            return base.Equals(p);
+            return this.Equals((object)p);
         }
 
         public override int GetHashCode()
