@@ -62,7 +62,7 @@ namespace talvaRel.BLL
                         {
                             result = _T("No spaces allowed");
                         }
-                        else if (_reservedWords.Contains(text) || _elementNames.Contains(text))
+                        else if (_reservedWords.Contains(text.Trim()) || _elementNames.Contains(text.Trim()))
                             result = _T("Name not available");
                     }
                 }
