@@ -79,16 +79,29 @@ namespace talvaRel.BLL
         }
 
         /// <summary>
-        /// This overload uses reference equality, so its result can differ from Equals(object) for
-        /// the same pair.
+        /// This overload uses the same value comparison as Equals(object).
         /// </summary>
-        public bool Equals(dtoDisplayInfo p) { return base.Equals(p); }
+        public bool Equals(dtoDisplayInfo p) { return this.Equals((object)p); }
 
         /// <summary>
-        /// The hash is reference-based while Equals(object) compares values, so equal objects can
-        /// give different hashes. Hash-based collections will not match them up.
+        /// The hash is built from the same fields that Equals(object) compares, so equal objects
+        /// give equal hashes.
         /// </summary>
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int h = 17;
+                h = h * 31 + (this.ToolBoxPaneName == null ? 0 : this.ToolBoxPaneName.GetHashCode());
+                h = h * 31 + (this.TreeviewName == null ? 0 : this.TreeviewName.GetHashCode());
+                h = h * 31 + (this.TreeviewMenuPath == null ? 0 : this.TreeviewMenuPath.GetHashCode());
+                h = h * 31 + this.DisplayOrder;
+                h = h * 31 + this.IconIndexSmall;
+                h = h * 31 + this.IconIndexMedium;
+                h = h * 31 + this.IconIndexLarge;
+                return h;
+            }
+        }
 
         /// <summary>
         /// For two separate non-null objects, == uses the value comparison in Equals(object).
