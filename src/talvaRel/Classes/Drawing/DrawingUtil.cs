@@ -223,7 +223,8 @@ namespace talvaRel.Classes.Drawing
             {
                 // The parameters list replaces the stored ones completely, so an empty list clears
                 // all parameters.
-                dtoFunc.SystemGuid = Globals.Active.SelectedSystem.SystemGuid;
+                if (Globals.Active.SelectedSystem != null)
+                    dtoFunc.SystemGuid = Globals.Active.SelectedSystem.SystemGuid;
                 dtoFunc.Parameters.Clear();
                 dtoFunc.Parameters.AddRange(parameters);
 
@@ -256,7 +257,7 @@ namespace talvaRel.Classes.Drawing
                     dal.SaveChanges();
                 }
                 // Update the tree view with the document name
-                if (document.Text != Globals.Active.SelectedSystem.Name)
+                if (Globals.Active.SelectedSystem == null || document.Text != Globals.Active.SelectedSystem.Name)
                 {
                     // Picks the first toolbox tree whose Tag ends with the function type, for
                     // example "function".
