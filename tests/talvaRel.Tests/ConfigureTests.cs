@@ -210,12 +210,12 @@ namespace talvaRel.Tests
                 var row = Row<Variable>(v => v.ElementGuid == ((TagType)count.Tag).ElementGuid);
                 Assert.Equal(new[] { "integer", "global", "5", "2" }, new[] { row.DataType, row.VarType.ToLower(), row.Value, row.Offset.OffsetValue });
 
-                // the same variable placed again from the toolbox is its own copy; the first one follows its type
+                // the same variable placed again from the toolbox is its own copy; the first one keeps its type
                 var again = Add(tab, "count", "variable", row.ElementGuid);
                 Configure<form_ConfigureVariable>(again, f => Assign(f, "double", "Global", "7", null));
                 Assert.Equal("count = 7", again.Caption);
                 Assert.NotEqual(row.ElementGuid, ((TagType)again.Tag).ElementGuid);
-                Assert.Equal("double", Row<Variable>(v => v.ElementGuid == row.ElementGuid).DataType);
+                Assert.Equal("integer", Row<Variable>(v => v.ElementGuid == row.ElementGuid).DataType);
 
                 var end = tab.Diagram.Nodes.OfType<TableNode>().First(n => ((TagType)n.Tag).Value == "end");
                 Configure<form_ConfigureVariable>(end, f => Buttons(f).Value.Text = "finish");

@@ -37,6 +37,7 @@ namespace talvaRel.Classes.Node
                         var op = dal.Table.Where(el => el.ElementGuid == tag.ElementGuid).FirstOrDefault();
                         if (op != null)
                         {
+                            originalName = op.Name;
                             dtoStart.Set(op);
                             // Clone permission is always turned off when an existing element is
                             // loaded into the editor.
@@ -505,7 +506,7 @@ namespace talvaRel.Classes.Node
                                     // was made: after a clone dtoVar carries the new name and
                                     // guid, and if the name differs from op.Name the loop is
                                     // skipped entirely.
-                                    if (dtoVar.Name == op.Name)
+                                    if (dtoVar.Name == op.Name && dtoVar.ElementGuid == op.ElementGuid)
                                         foreach (var x in dal.Table.Where(el => el.Name == op.Name && el.Type.ToLower()=="variable" && el.ElementGuid != dtoVar.ElementGuid).ToList())
                                         {
                                             // This test is loop-invariant; when the only change is
