@@ -144,7 +144,7 @@ namespace talvaRel.Events
         private static void RefreshWelcome(Nevron.UI.WinForm.Controls.DocumentEventArgs e)
         {
             // Only the welcome page needs its icons refreshed when it becomes active.
-            if (e.Document.Client != null && e.Document.Client == Globals.Forms.Welcome)
+            if (e.Document != null && e.Document.Client != null && e.Document.Client == Globals.Forms.Welcome)
                 Globals.Forms.Welcome.RefreshIcons();
         }
     }
