@@ -256,7 +256,7 @@ namespace talvaRel
                             searchBox.Treeview = tree;
                             expanderShowSearch.Size = searchBox.Size;
                             expanderShowSearch.DrawBorder = false;
-                            expanderShowSearch.Controls.Add(new cToolBoxSearch(item.Tag));
+                            expanderShowSearch.Controls.Add(searchBox);
 
                             // Adding the tree here moves it out of the band it was added to above,
                             // so the expander is its final parent.
