@@ -121,12 +121,12 @@ namespace talvaRel.Main {
             SetTools();
         }
         /// <summary>
-        /// Each branch opens its own DAL, so no data context is shared between threads.
-        /// Parallel.Invoke returns only after both branches finish. Any failure is rethrown as an
-        /// AggregateException, which the constructor's catch turns into the start-up error dialog.
+        /// Each branch opens its own DAL. The branches run one after the other on the calling
+        /// thread. Any failure reaches the constructor's catch, which turns it into the start-up
+        /// error dialog.
         /// </summary>
         private void LoadTreeViews() {
-            Parallel.Invoke(() => {
+            Array.ForEach(new Action[] { () => {
                 using (PlatformDAL<Element> dal = new PlatformDAL<Element>()) {
                     // treeFunctions is null when no toolbox tree has a tag ending in "function". A
                     // tree with a null Tag makes this line throw.
@@ -143,7 +143,7 @@ namespace talvaRel.Main {
                         TreeUtil.AddTreeNode(element.Name, element.ElementGuid, element.DisplayInfoes, ref sourceTree, null);
                     }
                 }
-            });
+            } }, a => a());
         }
         #endregion
         #region Events
@@ -417,8 +417,10 @@ namespace talvaRel.Main {
                             int? i = c.DisplayOrder;
                             if (i > 0) {
                                 context.Contexts.Add(Globals.Forms.CommandBarsManager.Contexts.ContextFromID(c.Id));
-                                Globals.Forms.CommandBarsManager.Contexts.Add(context);
                             }
+                        }
+                        if (context.Contexts.Count > 0) {
+                            Globals.Forms.CommandBarsManager.Contexts.Add(context);
                         }
                     }
                 }
