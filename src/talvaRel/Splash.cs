@@ -28,6 +28,7 @@ namespace talvaRel
 		/// </summary>
 		public static SplashForm ms_frmSplash = null;
 		public static Thread ms_oThread = null;
+		private static readonly ManualResetEvent ms_evtShown = new ManualResetEvent(false);
 
         #endregion Fields
 
@@ -61,6 +62,7 @@ namespace talvaRel
 			// Created here so the splash thread owns the handle; Run returns only when the form
 			// closes.
 			ms_frmSplash = new SplashForm();
+			ms_frmSplash.Shown += delegate { ms_evtShown.Set(); };
 			Application.Run(ms_frmSplash);
 		}
 
@@ -87,8 +89,13 @@ namespace talvaRel
 
 		public static void CloseForm()
 		{
-			if (ms_frmSplash == null)
+			if (ms_oThread == null)
 				return;
+
+			// Wait until the splash thread has created and shown the form.
+			while (!ms_evtShown.WaitOne(5))
+				if (!ms_oThread.IsAlive)
+					return;
 
 			Thread.Sleep(5);
 
