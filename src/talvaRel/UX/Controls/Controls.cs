@@ -492,12 +492,13 @@ namespace talvaRel.UX.Controls
     {
       set
       {
-        // While the default text is showing, an assignment only restores the regular font and
-        // clears the flag; the assigned value is not written, and the default text stays.
+        // While the default text is showing, an assignment also restores the regular font and
+        // clears the flag; the assigned value replaces the default text.
         if (m_defaultText)
         {
           Value.Font = this.m_font;
           m_defaultText = false;
+          Value.Text = value;
         }
         else
         {
