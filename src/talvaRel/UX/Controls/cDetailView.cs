@@ -34,9 +34,9 @@ namespace talvaRel.UX.Controls {
 					m_rtbText.Text = value;
 					return;
 				}
-				// Each set writes into the document opened in the constructor, while the getter
+				// Each set opens a new document and writes into it, while the getter
 				// reads DocumentText.
-				m_webBrowser.Document.Write(value);
+				m_webBrowser.Document.OpenNew(false).Write(value);
 				m_webBrowser.Refresh();
 			}
 		}
