@@ -316,7 +316,9 @@ namespace talvaRel.UX.Controls
         /// </summary>
         public void InsertParameter(dtoVariable variable, int index)
         {
-          variable.Name = "Paramter" + m_customIndicatorParameterCount++;
+          int suffix = m_customIndicatorParameterCount++;
+          while (m_parmControls.Any(c => c.PName == "Paramter" + suffix)) suffix++;
+          variable.Name = "Paramter" + suffix;
             try
             {
                 variable.DisplayOrder = index + 1;
