@@ -521,15 +521,14 @@ namespace talvaRel.UX.Controls
 
         private NListView GetActiveList()
         {
-            if (this.ActiveControl is NTabControl)
+            if (m_TabControl.SelectedTab != null)
             {
-                NTabControl tab = this.ActiveControl as NTabControl;
                 // The list view and tab tags are matched as category strings, so both must carry
                 // the same raw category, including "" for the "User" tab. FirstOrDefault returns
                 // null if no list matches.
-                return m_listviews.Where(lv => lv.Tag.ToString() == tab.SelectedTab.Tag.ToString()).FirstOrDefault();
+                return m_listviews.Where(lv => lv.Tag.ToString() == m_TabControl.SelectedTab.Tag.ToString()).FirstOrDefault();
             }
-            // When focus is not on the tab control, this falls back to the first category's list.
+            // When no tab is selected, this falls back to the first category's list.
             // At least one category must exist or the index throws.
             return m_listviews[0];
         }
