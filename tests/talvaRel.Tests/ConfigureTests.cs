@@ -120,6 +120,11 @@ namespace talvaRel.Tests
                     f.OptionControls.First(o => o.OptionName == "Slippage").OptionValue, f.Notes.NoteText,
                     f.Message.MessageData.TextBoxMessage.Text, f.Message.MessageData.CheckBoxSendMessage.Checked.ToString() }, false);
                 Assert.Equal(new[] { "777", "5", "hold on Fridays", "entered", "True" }, shown);
+
+                // a cleared message is gone when the dialog opens again
+                Configure<form_ConfigureStart>(start, f => f.Message.MessageData.TextBoxMessage.Text = "");
+                Configure<form_ConfigureStart>(start, f => shown = new[] { f.Message.MessageData.TextBoxMessage.Text }, false);
+                Assert.Equal(new[] { "" }, shown);
             }
             finally
             {

@@ -217,9 +217,9 @@ namespace talvaRel.UX.Controls
 
             // Data and message text are written only when not empty.
             if (string.IsNullOrEmpty(m_cmData.TextBoxData.Text) == false            ) m_dtoElement.MessageAdd(new dtoMessage() { Type = "this.m_cmData.TextBoxData",                                  MessageData = m_cmData.TextBoxData.Text          , ElementGuid = m_dtoElement.ElementGuid, MessageId = 400 });
-                                                                                     else m_dtoElement.MessageDelete("this.m_cmData.TextBoxData.Text");
+                                                                                     else m_dtoElement.MessageDelete("this.m_cmData.TextBoxData");
             if (string.IsNullOrEmpty(m_cmData.TextBoxMessage.Text) == false         ) m_dtoElement.MessageAdd(new dtoMessage() { Type = "this.m_cmData.TextBoxMessage",                               MessageString = m_cmData.TextBoxMessage.Text     , ElementGuid = m_dtoElement.ElementGuid, MessageId = 500 });
-                    else m_dtoElement.MessageDelete("this.m_cmData.TextBoxMessage.Text");
+                    else m_dtoElement.MessageDelete("this.m_cmData.TextBoxMessage");
 
             m_dtoElement.MessageAdd(new dtoMessage() { Type = "this.m_cmOutput.CheckBoxJournal",                               bEnabled = m_cmOutput.CheckBoxJournal.Checked     , ElementGuid = m_dtoElement.ElementGuid, MessageId = 600  });
             m_dtoElement.MessageAdd(new dtoMessage() { Type = "this.m_cmOutput.CheckBoxAlert",                                 bEnabled = m_cmOutput.CheckBoxAlert.Checked       , ElementGuid = m_dtoElement.ElementGuid, MessageId = 700  });
