@@ -47,9 +47,9 @@ namespace talvaRel.UX.Controls {
 
         private void m_llReset_Click(object sender, EventArgs e) {
             if (m_option.DataType == "bool") {
-                // The stored value is lowercased before comparing with the translated "true" text;
+                // The default value is lowercased before comparing with the translated "true" text;
                 // any other value shows as no.
-                if (m_option.Value.ToLower() == m_true) {
+                if (m_option.DefaultValue.ToLower() == m_true) {
                     m_button.Text = m_yes;
                     m_lblValue.Text = m_true;
                 } else {
