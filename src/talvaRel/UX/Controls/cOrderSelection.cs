@@ -416,11 +416,12 @@ namespace talvaRel.UX.Controls
             this.PValue += "magic:" + this.m_cbMagic.Checked.ToString() + "|";
             this.PValue += "ticket:" + this.m_cbTicket.Checked.ToString();
             this.m_function.AddNvp("checked",this.PValue);
-            // The stored symbol is the trimmed text of the selected item.
-            Symbol.Value = this.m_cbSymbol.Checked ? m_cbSymbolValue.Items[m_cbSymbolValue.SelectedIndex].Text.Trim() : "";
+            // The stored symbol is the trimmed text of the selected item, and stays as it was when
+            // no item is selected.
+            Symbol.Value = this.m_cbSymbol.Checked ? (m_cbSymbolValue.SelectedIndex >= 0 ? m_cbSymbolValue.Items[m_cbSymbolValue.SelectedIndex].Text.Trim() : Symbol.Value) : "";
             // Unchecked filters are stored as "-1" (order type, magic, ticket) or as an empty
             // string (symbol).
-            OrderType.Value = this.m_cbOrderType.Checked ? m_cbOrderTypeValue.Items[m_cbOrderTypeValue.SelectedIndex].Text.Trim() : "-1";
+            OrderType.Value = this.m_cbOrderType.Checked ? (m_cbOrderTypeValue.SelectedIndex >= 0 ? m_cbOrderTypeValue.Items[m_cbOrderTypeValue.SelectedIndex].Text.Trim() : OrderType.Value) : "-1";
             MagicNumber.Value = this.m_cbMagic.Checked ? m_tbMagic.Text.Trim() : "-1";
             this.Ticket.Value = this.m_cbTicket.Checked ? m_tbTicket.Text.Trim() : "-1";
         }
