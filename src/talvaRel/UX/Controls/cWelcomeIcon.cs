@@ -68,7 +68,7 @@ namespace talvaRel.UX.Controls
       m_label.TooltipInfo.InitialDelay=300;
       m_label.TooltipInfo.Opacity=200;
       m_label.Item.TextAlign=System.Drawing.ContentAlignment.MiddleCenter;
-      m_label.Text+="<br><font face='Tahoma' color='black' size='8'>"+iconType.IconText+"</font></br>";
+      m_label.Text="<br><font face='Tahoma' color='black' size='8'>"+iconType.IconText+"</font></br>";
     } // Init
 
     public WelcomeIcon IconType
