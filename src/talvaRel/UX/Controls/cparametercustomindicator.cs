@@ -77,6 +77,7 @@ namespace talvaRel.UX.Controls
                 variable.AddNvp("locked", "true");
                 m_llAdd.Visible = false;
                 m_llRemove.Visible = false;
+                showRemove = false;
             }
             m_parameter = variable;
             m_listBuilder = listBuilder;
@@ -156,6 +157,7 @@ namespace talvaRel.UX.Controls
             if (admin)
             {
                 m_rbLock.Checked = true;
+                m_cbLock_CheckedChanged(null, null);
             }
         }
 
