@@ -77,7 +77,7 @@ namespace talvaRel.UX.Factories
     public static cParameterBase GetParameterControl(form_ConfigureBase parent, cFunctionConfigure cfgControl, dtoFunction function, dtoVariable parameter, IListBuilder listBuilder, bool admin=false)
     {
       // This is checked first, so a shift parameter keeps its own control even when admin is set.
-      if (parameter.Name.ToLower() == "shift" || (!string.IsNullOrEmpty(parameter.EnumName) && parameter.EnumName.ToLower() == "shifts"))
+      if ((!string.IsNullOrEmpty(parameter.Name) && parameter.Name.ToLower() == "shift") || (!string.IsNullOrEmpty(parameter.EnumName) && parameter.EnumName.ToLower() == "shifts"))
       {
         return new cShiftParameter(function, parameter, listBuilder);
       }
