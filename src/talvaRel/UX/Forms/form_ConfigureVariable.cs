@@ -22,6 +22,7 @@ namespace talvaRel.UX.Forms
         private NUIDocument m_docAssign = null;
         private NUIDocument m_docCfg = null;
         private IListBuilder m_listBuilder = null;
+        private bool m_showOffset = true;
         private IContainer components = null;
 
         public form_ConfigureVariable()
@@ -39,6 +40,7 @@ namespace talvaRel.UX.Forms
 
             m_variable = variable;
             m_listBuilder = listBuilder;
+            m_showOffset = showOffset;
 
             base.Size = new Size(base.Size.Width, 525);
             m_dpBottom.SizeInfo.PrefferedSize = new Size(m_dpBottom.SizeInfo.PrefferedSize.Width, 145);
@@ -155,14 +157,14 @@ namespace talvaRel.UX.Forms
         }
 
         /// <summary>
-        /// Offset is allowed only for a Double or Integer variable whose scope is not Extern,
+        /// Offset is allowed only when showOffset was set, for a Double or Integer variable whose scope is not Extern,
         /// compared case-insensitively. Without the Configure tab, offset is always turned off.
         /// </summary>
         private void DocumentManager_ActiveDocumentChanged(object sender, DocumentEventArgs e)
         {
             if (m_config != null)
             {
-                if ((m_config.Scope != VariableScope.Extern.ToString() &&
+                if (m_showOffset && (m_config.Scope != VariableScope.Extern.ToString() &&
                     (m_config.DataType.ToLower() == "double" || m_config.DataType.ToLower() == "integer")))
                 {
                     m_assign.OffsetEnableValue.Enabled = true;
