@@ -131,8 +131,9 @@ namespace talvaRel
                 info.RedirectStandardError = true;
 
                 System.Diagnostics.Process process = System.Diagnostics.Process.Start(info);
+                var stderrTask = process.StandardError.ReadToEndAsync();
                 stdout = process.StandardOutput.ReadToEnd();
-                stderr = process.StandardError.ReadToEnd();
+                stderr = stderrTask.Result;
                 // stdout now holds both streams, stdout text first, while stderr keeps the error
                 // text alone.
                 stdout = stdout + stderr;
@@ -305,7 +306,7 @@ namespace talvaRel
                     /// process table as a PM4L process
                     foreach (System.Diagnostics.Process p in System.Diagnostics.Process.GetProcesses("."))
                     {
-                        if (oldproc.MainWindowTitle.Contains(filename))
+                        if (p.MainWindowTitle.Contains(filename))
                         {
                             proc = p;
                             break;
@@ -318,8 +319,14 @@ namespace talvaRel
                     /// Get the main window handle and move the process into the parent form/doc.  Phew...
                     processHandle = proc.MainWindowHandle;
                     /// horribly uncool winprog fix #1
+                    int retryCount = 0, retryMax = 100;
                     while (int.Parse(processHandle.ToString()) == 0)
                     {
+                        if (retryCount++ > retryMax)
+                        {
+                            Globals.Message.Log("Could not pull process into DALSAFEN: " + menuname);
+                            return;
+                        }
                         processHandle = System.Diagnostics.Process.GetProcessById(proc.Id).MainWindowHandle;
                     }
 
