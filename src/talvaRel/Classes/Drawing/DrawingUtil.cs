@@ -285,10 +285,8 @@ namespace talvaRel.Classes.Drawing
                     if (node.Tag != null && node.Tag is TagType && (node.Tag as TagType).Value.ToLower().Trim() == "variable")
                     {
                         int ix = tablenode.CaptionPlainText.IndexOf('=');
-                        // For "x = 1", ix is 2 and Substring(0, 1) gives "x"; this assumes a space
-                        // before '='. A caption beginning with '=' makes ix - 1 negative and
-                        // throws.
-                        string parmName = ix < 0 ? tablenode.CaptionPlainText : tablenode.CaptionPlainText.Substring(0, ix - 1).Trim();
+                        // The text before '=' is the name: "x = 1" and "x=1" both give "x".
+                        string parmName = ix < 0 ? tablenode.CaptionPlainText : tablenode.CaptionPlainText.Substring(0, ix).Trim();
                         dtoVariable parameter = parameters.Where(i => i.Name == parmName).FirstOrDefault();
                         if (parameter != null)
                         {
