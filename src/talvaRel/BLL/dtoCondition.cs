@@ -60,16 +60,14 @@ namespace talvaRel.BLL
         }
 
         /// <summary>
-        /// First requires base.Equals, which is reference equality for this class, to hold, so only
-        /// the same instance ever compares equal. The field checks after it cannot change the
-        /// result, and ElementGuid is never compared.
+        /// Two conditions are equal when their fields are; ElementGuid is never compared.
         /// </summary>
         public override bool Equals(object obj)
         {
             if (obj == null) return false;
             if (this.GetType() != obj.GetType()) return false;
 
-            if (!base.Equals(obj)) return false;
+            if (Object.ReferenceEquals(this, obj)) return true;
 
             dtoCondition p = obj as dtoCondition; // safe because of the GetType check
 
@@ -84,9 +82,9 @@ namespace talvaRel.BLL
         }
 
         /// <summary>
-        /// This overload skips the field checks and uses base equality directly.
+        /// This overload uses the same value comparison as Equals(object).
         /// </summary>
-        public bool Equals(dtoCondition p) { return base.Equals(p); }
+        public bool Equals(dtoCondition p) { return this.Equals((object)p); }
 
         /// <summary>
         /// Reference-based hash, which matches the reference-based equality above.

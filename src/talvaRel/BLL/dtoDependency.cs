@@ -49,15 +49,14 @@ namespace talvaRel.BLL
         }
 
         /// <summary>
-        /// The base.Equals check makes this identity equality. The field checks after it never
-        /// change the result.
+        /// Two dependencies are equal when their fields are.
         /// </summary>
         public override bool Equals(object obj)
         {
             if (obj == null) return false;
             if (this.GetType() != obj.GetType()) return false;
 
-            if (!base.Equals(obj)) return false;
+            if (Object.ReferenceEquals(this, obj)) return true;
 
             dtoDependency p = obj as dtoDependency; // safe because of the GetType check
 
@@ -69,9 +68,9 @@ namespace talvaRel.BLL
         }
 
         /// <summary>
-        /// Identity comparison, which skips the field checks.
+        /// This overload uses the same value comparison as Equals(object).
         /// </summary>
-        public bool Equals(dtoDependency p) { return base.Equals(p); }
+        public bool Equals(dtoDependency p) { return this.Equals((object)p); }
 
         public override int GetHashCode() { return base.GetHashCode(); }
 

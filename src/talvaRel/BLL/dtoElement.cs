@@ -429,7 +429,7 @@ namespace talvaRel.BLL
 
 			public bool Equals(dtoElement p)
 			{
-				return base.Equals(p);
+				return this.Equals((object)p);
 			}
 
 			public override int GetHashCode()

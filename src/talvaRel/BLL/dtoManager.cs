@@ -37,8 +37,7 @@ namespace talvaRel.BLL
         }
 
         /// <summary>
-        /// ManagerTypeType is compared only after the base check passes. ElementGuid is never
-        /// compared.
+        /// Two managers are equal when their ManagerTypeType is. ElementGuid is never compared.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -47,7 +46,7 @@ namespace talvaRel.BLL
 
             if (this.GetType() != obj.GetType()) return false;
 
-            if (!base.Equals(obj)) return false;
+            if (Object.ReferenceEquals(this, obj)) return true;
 
             var p = obj as dtoManager;
 
@@ -60,7 +59,7 @@ namespace talvaRel.BLL
 
         public bool Equals(dtoManager p)
         {
-            return base.Equals(p);
+            return this.Equals((object)p);
         }
 
         public override int GetHashCode()
