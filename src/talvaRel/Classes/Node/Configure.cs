@@ -180,16 +180,16 @@ namespace talvaRel.Classes.Node
 
                     if (dtoFunc.FunctionTypeType == "function-drawing")
                     {
-                        Diagram cermatool = null;
+                        Diagram diagram = null;
                       
                         foreach (NUIDocument doc in Globals.Active.DocumentManager.Documents)
                             if (doc.Tag.ToString() == dtoFunc.ElementGuid)
                             {
                                 // A matching document whose client is not a DiagramView stops the
-                                // search without renaming it, leaving cermatool null so stored
+                                // search without renaming it, leaving diagram null so stored
                                 // drawings are updated instead.
                                 if (doc.Client == null || ((doc.Client as DiagramView) == null)) break;
-								cermatool = ((doc.Client as DiagramView).Diagram);
+								diagram = ((doc.Client as DiagramView).Diagram);
                                 doc.Text = dtoFunc.Name;
                                 break;
                             }
@@ -201,7 +201,7 @@ namespace talvaRel.Classes.Node
 							// same system are loaded one by one and only the first one that
 							// UpdateParameters reports as changed is written back; the loop stops
 							// there.
-							if (cermatool == null)
+							if (diagram == null)
 							{
 								using (var dal = new PlatformDAL<Function>())
 								{
@@ -209,14 +209,14 @@ namespace talvaRel.Classes.Node
 									foreach (var drawingfunction in lsDrawings)
 										if (drawingfunction.DrawingXml.Length > 0)
 										{
-											cermatool = new Diagram();
+											diagram = new Diagram();
 											// Drawing XML is stored as ASCII bytes, so it is
 											// decoded and re-encoded with the same encoding around
 											// the diagram load and save.
-											cermatool.LoadFromString(Encoding.ASCII.GetString(drawingfunction.DrawingXml));
-											if (DrawingUtil.UpdateParameters(dtoFunc.Parameters, cermatool))
+											diagram.LoadFromString(Encoding.ASCII.GetString(drawingfunction.DrawingXml));
+											if (DrawingUtil.UpdateParameters(dtoFunc.Parameters, diagram))
 											{
-												drawingfunction.DrawingXml = Encoding.ASCII.GetBytes(cermatool.SaveToString());
+												drawingfunction.DrawingXml = Encoding.ASCII.GetBytes(diagram.SaveToString());
 												dal.SaveChanges();
 												break;
 											}
@@ -227,7 +227,7 @@ namespace talvaRel.Classes.Node
 							{
 								// An open drawing is updated in memory only; the document holding
 								// it is not saved here.
-								DrawingUtil.UpdateParameters(dtoFunc.Parameters, cermatool);
+								DrawingUtil.UpdateParameters(dtoFunc.Parameters, diagram);
 							}
 						}
                     }
@@ -319,19 +319,19 @@ namespace talvaRel.Classes.Node
 						(tablenode.Tag as TagType).Value = dtoFunc.FunctionTypeType;
                         if (dtoFunc.FunctionTypeType == "function-drawing")
                         {
-							Diagram cermatool = null;
+							Diagram diagram = null;
 							foreach (NUIDocument doc in Globals.Active.DocumentManager.Documents)
 								if (doc.Tag.ToString() == dtoFunc.ElementGuid)
 								{
 									if (doc.Client == null || ((doc.Client as DiagramView) == null)) break;
-									cermatool = (doc.Client as DiagramView).Diagram;
+									diagram = (doc.Client as DiagramView).Diagram;
 									doc.Text = dtoFunc.Name;
 									break;
 								}
 							if (dtoFunc.Parameters.Count > 0)
 							{
 								// drawings are not open, open them to update the parameters
-								if (cermatool == null)
+								if (diagram == null)
 								{
 									using (var dal = new PlatformDAL<Function>())
 									{
@@ -339,11 +339,11 @@ namespace talvaRel.Classes.Node
 										foreach (var drawingfunction in lsDrawings)
 											if (drawingfunction.DrawingXml.Length > 0)
 											{
-												cermatool = new Diagram();
-												cermatool.LoadFromString(Encoding.ASCII.GetString(drawingfunction.DrawingXml));
-												if (DrawingUtil.UpdateParameters(dtoFunc.Parameters, cermatool))
+												diagram = new Diagram();
+												diagram.LoadFromString(Encoding.ASCII.GetString(drawingfunction.DrawingXml));
+												if (DrawingUtil.UpdateParameters(dtoFunc.Parameters, diagram))
 												{
-													drawingfunction.DrawingXml = Encoding.ASCII.GetBytes(cermatool.SaveToString());
+													drawingfunction.DrawingXml = Encoding.ASCII.GetBytes(diagram.SaveToString());
 													dal.SaveChanges();
 													break;
 												}
@@ -352,7 +352,7 @@ namespace talvaRel.Classes.Node
 								}
 								else
 								{
-									DrawingUtil.UpdateParameters(dtoFunc.Parameters, cermatool);
+									DrawingUtil.UpdateParameters(dtoFunc.Parameters, diagram);
 								}
 							}
 						}
