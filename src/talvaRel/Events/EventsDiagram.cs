@@ -249,7 +249,7 @@ namespace talvaRel.Events
                     // A yes answer moves to an open tab whose title matches the caption. If none
                     // matches, or the answer is no, the function is loaded from the database into
                     // a new tab.
-                    if (form.Show() == 6)
+                    if (form.Show() == (int)DialogResult.Yes)
                     {
                         foreach (NUIDocument doc in Globals.Active.DocumentManager.Documents)
                         {
@@ -491,7 +491,7 @@ namespace talvaRel.Events
                     string cap = _T("Configure") + " " + tn.Text + " ?" ;
                     string txt = _T("The Custom Indicator") + " <b>" + tn.Text + "</b> "  + _T("must be configured. Do you want to configure") + " <b>" + tn.Text + "</b> " + _T("now")+"?"  ;
                     form_TaskDialog form = new form_TaskDialog(cap, txt, 400);
-                    if (form.Show() == 6 )
+                    if (form.Show() == (int)DialogResult.Yes)
                     {
                         // A throwaway TableNode only carries the caption and tag that
                         // configuration needs.

@@ -55,9 +55,9 @@ namespace talvaRel.Events
             if (options.GetValue("AskBeforeClosingTab") == "true") //"AskBeforeClosingTab"
             {
                 form_TaskDialog form = new form_TaskDialog(_T("Close") + " " + e.Document.Text, _T("Do you want to close") + " " + e.Document.Text, 400);
-                // Any result other than 6 (the dialog's yes value) cancels the close, and nothing
+                // Any result other than Yes cancels the close, and nothing
                 // further runs.
-                if (form.Show() != 6)
+                if (form.Show() != (int)DialogResult.Yes)
                 {
                     e.Cancel = true;
                     return;
@@ -66,7 +66,7 @@ namespace talvaRel.Events
             if (options.GetValue("AskToSaveBeforeClosing") == "true") //"AskToSaveBeforeClosing"
             {
                 form_TaskDialog form = new form_TaskDialog(_T("Save ") + e.Document.Text, _T("Do you want to save ") + e.Document.Text, 400);
-                if (form.Show() != 6)
+                if (form.Show() != (int)DialogResult.Yes)
                 {
                     bSave = false;
                 }
