@@ -160,7 +160,7 @@ namespace Globals
 
         public static NGalleryItem SelectedNewItem = null;
 
-        public static ZoomContro1 ZoomControl;
+        public static ZoomControl ZoomControl;
 
         public static NForm MainForm;
 

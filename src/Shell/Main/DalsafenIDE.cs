@@ -67,7 +67,7 @@ namespace Shell.Main
                 this.FormClosing += Shell.Events.EventsTree.DalsafenIDE_Exit;
                 Text = m_platformService.GetProductNameForWindowFrame();
                 Globals.Forms.PinWindows(true);
-                Globals.Forms.ZoomControl = new ZoomContro1(Globals.Forms.DefaultZoomFactor);
+                Globals.Forms.ZoomControl = new ZoomControl(Globals.Forms.DefaultZoomFactor);
                 LoadTreeViews();
             }
             catch (System.Exception exception)

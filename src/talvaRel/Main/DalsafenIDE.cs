@@ -75,7 +75,7 @@ namespace talvaRel.Main {
             this.FormClosing += new FormClosingEventHandler(EventsTree.DalsafenIDE_Exit);
             this.Text = _T("Welcome");
             Globals.Forms.PinWindows(true);
-                Globals.Forms.ZoomControl = new ZoomContro1(Globals.Forms.DefaultZoomFactor);
+                Globals.Forms.ZoomControl = new ZoomControl(Globals.Forms.DefaultZoomFactor);
 
                 LoadTreeViews();
             }

@@ -4,7 +4,7 @@ using Nevron.UI.WinForm.Controls;
 
 namespace Shell
 {
-    public partial class ZoomContro1 : UserControl
+    public partial class ZoomControl : UserControl
     {
         Nevron.UI.NTickInfo info;
         /// <summary>
@@ -26,7 +26,7 @@ namespace Shell
         {
             m_TrackBar.TrackBarElement.Value = value;
         }
-        public ZoomContro1(int value)
+        public ZoomControl(int value)
         {
             InitializeComponent();
             this.Font = Globals.Forms.StatusBarFont;

@@ -1,6 +1,6 @@
 namespace talvaRel
 {
-    partial class ZoomContro1
+    partial class ZoomControl
     {
         #region Fields (4) 
 
@@ -20,7 +20,7 @@ namespace talvaRel
 
         #region Constructors (1) 
 
-        public ZoomContro1(int value)
+        public ZoomControl(int value)
         {
             this.InitializeComponent();
 
@@ -172,12 +172,12 @@ namespace talvaRel
             this.m_rtlPlus.StrokeInfo.Rounding = 50;
             this.m_rtlPlus.TabIndex = 5;
             // 
-            // ZoomContro1
+            // ZoomControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.tableLayoutPanel1);
-            this.Name = "ZoomContro1";
+            this.Name = "ZoomControl";
             this.Size = new System.Drawing.Size(268, 18);
             ((System.ComponentModel.ISupportInitialize)(this.m_TrackBar)).EndInit();
             this.tableLayoutPanel1.ResumeLayout(false);

@@ -2,7 +2,7 @@ using System;
 
 namespace talvaRel
 {
-    public partial class ZoomContro1 : System.Windows.Forms.UserControl
+    public partial class ZoomControl : System.Windows.Forms.UserControl
     {
         private void m_btnPlus_Click(object sender, EventArgs e)
         {
