@@ -29,7 +29,6 @@ using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 
 using Nevron.UI.WinForm.Docking;
-using Nevron.UI.WinForm.Controls;
 
 
 namespace talvaRel.Events
