@@ -498,12 +498,8 @@ namespace talvaRel.UX.Controls
         {
           Value.Font = this.m_font;
           m_defaultText = false;
-          Value.Text = value;
         }
-        else
-        {
-          Value.Text = value;
-        }
+        Value.Text = value;
 
       }
 
