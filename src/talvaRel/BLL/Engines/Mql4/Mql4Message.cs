@@ -180,15 +180,7 @@ namespace talvaRel.BLL.Engines.Mql4
 
                         // A fresh numbered counter name is used per call, so the limit holds per
                         // generated message rather than across all notifications.
-                        string notificationCountVarName = Mql4Utils.GetNextName(m_element.Name + "_si_notify_count");
-                        m_dependencies.Add(new Mql4Variable(new dtoVariable
-                        {
-                            Name = notificationCountVarName,
-                            DataType = "integer",
-                            Type = "variable",
-                            ElementGuid = Guid.NewGuid().ToString(), // not null elemnt guid
-                            VarType = "global"
-                        }));
+                        string notificationCountVarName = GetVariableName(m_element.Name + "_si_notify_count", false, "integer");
 
                         mql += "if( " + notificationCountVarName + " < " + notificationCount + ")\n{\n";
                         mql += "SendNotification(" + msgVarName + ");\n";
@@ -202,9 +194,10 @@ namespace talvaRel.BLL.Engines.Mql4
         }
 
         /// <summary>
-        /// Every name produced here is registered as a global string variable dependency.
+        /// Every name produced here is registered as a global variable dependency of dataType,
+        /// a string unless the caller says otherwise.
         /// </summary>
-        private string GetVariableName(string basename, bool global = false)
+        private string GetVariableName(string basename, bool global = false, string dataType = "string")
         {
             string varname = "";
 
@@ -216,7 +209,7 @@ namespace talvaRel.BLL.Engines.Mql4
             Mql4Variable variable = new Mql4Variable(new dtoVariable
             {
                 Name = varname,
-                DataType = "string",
+                DataType = dataType,
                 Type = "variable",
                 ElementGuid = Guid.NewGuid().ToString(), // not null elemnt guid
                 VarType = "global"
