@@ -80,8 +80,7 @@ namespace Globals
                     foreach (string lang in langList)
                     {
                         // ricerca le traduzioni per quel linguaggio
-                        System.Collections.Generic.List<string> translatedList = dal.Table.Where(i => i.Culture == lang).OrderBy(i => i.OriginalText).Select(i => i.TranslatedText).ToList();
-                        System.Collections.Generic.List<string> langOriginalList = dal.Table.Where(i => i.Culture == lang).OrderBy(i => i.OriginalText).Select(i => i.OriginalText).ToList();
+                        var translatedList = dal.Table.Where(i => i.Culture == lang).OrderBy(i => i.OriginalText).Select(i => new { i.OriginalText, i.TranslatedText }).ToList();
                         // A language whose count differs is skipped entirely, and its text stays
                         // in English.
                         if (englishOriginalList.Count != translatedList.Count)
@@ -93,7 +92,7 @@ namespace Globals
                             // A duplicate original text makes Add throw. The outer catch then
                             // stops all remaining languages.
                             for (int i = 0; i < englishOriginalList.Count; i++)
-                                hashtable.Add(langOriginalList[i], translatedList[i]);
+                                hashtable.Add(translatedList[i].OriginalText, translatedList[i].TranslatedText);
 
                             // cache la hashtable
                             _languageTable.Add(lang, hashtable);
