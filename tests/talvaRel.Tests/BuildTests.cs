@@ -166,6 +166,17 @@ namespace talvaRel.Tests
         }
 
         [Fact]
+        public void AFunctionIsCalledWithItsArgumentsInTheOrderOfItsPrototype()
+        {
+            var f = new dtoFunction { Name = "f", Parameters = new List<dtoVariable> {
+                new dtoVariable { Name = "b", DataType = "int", Value = "2", DisplayOrder = 2 },
+                new dtoVariable { Name = "a", DataType = "int", Value = "1", DisplayOrder = 1 } } };
+            var function = new talvaRel.BLL.Engines.Mql4.Mql4Function(f, new List<string>());
+            Assert.Equal("void f(int a,int b)", function.Prototype);
+            Assert.Equal("f(1,2);", function.Call);
+        }
+
+        [Fact]
         public void UnconfiguredLogicBuildsAsABranchThatNeverRuns()
         {
             var main = App.Main;

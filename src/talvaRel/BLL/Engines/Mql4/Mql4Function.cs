@@ -72,7 +72,7 @@ namespace talvaRel.BLL.Engines.Mql4
                 // Mql4Utils but the return type is written as stored.
                 string _ret = string.IsNullOrEmpty(m_function.ReturnType) ? "void" : m_function.ReturnType;
                 string _paramsList = "";
-                foreach (dtoVariable v in m_function.Parameters)
+                foreach (dtoVariable v in m_function.Parameters.OrderBy(p => p.DisplayOrder))
                 {
                     _paramsList += Mql4Utils.GetMql4DataType(v.DataType) + " " + v.Name + ",";
                 }
@@ -131,8 +131,7 @@ namespace talvaRel.BLL.Engines.Mql4
                 }
 
                 string _paramsList = "";
-                // Arguments follow DisplayOrder, which can differ from the list order used by
-                // Prototype.
+                // Arguments follow DisplayOrder, as the parameters in Prototype do.
                 foreach (dtoVariable v in m_function.Parameters.OrderBy(p=>p.DisplayOrder))
                 {
                     _paramsList += (new Mql4Variable(v)).Value + ",";
