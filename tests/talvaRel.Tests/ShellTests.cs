@@ -105,6 +105,12 @@ namespace talvaRel.Tests
                 Raise(icon.m_label, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
                 Assert.Equal(guid, Globals.Active.SelectedSystem.ElementGuid);
                 close();
+
+                // a page made without reset lists them too
+                var second = new cWelcome(documents, false);
+                Assert.Contains(All(second).OfType<cWelcomeIcon>(), i => i.IconType.ElementGuid == guid && i.Parent != null);
+                App.AnswerNext(DialogResult.Yes, d => App.AnswerNext(DialogResult.No));
+                documents.RemoveDocument(documents.Documents.OfType<WelcomeDocument>().Single(d => d.Client == second));
             }
             finally { Utils.DeleteSystem(guid); }
         }

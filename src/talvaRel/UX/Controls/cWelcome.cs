@@ -15,12 +15,11 @@ namespace talvaRel.UX.Controls
     public class cWelcome : UserControl
     {
         /// <summary>
-        /// Shared by every instance: holds the dot-joined names of the recent systems last placed
-        /// on the page, e.g. "Alpha.Beta" for two systems. RefreshIcons compares against it and
-        /// rebuilds only when it differs; passing reset clears it so the next refresh always
-        /// rebuilds.
+        /// Holds the dot-joined names of the recent systems last placed on this page, e.g.
+        /// "Alpha.Beta" for two systems. RefreshIcons compares against it and rebuilds only when
+        /// it differs; passing reset clears it so the next refresh always rebuilds.
         /// </summary>
-        static string m_systems = "";
+        string m_systems = "";
         INDocumentManager m_docmanager;
         List<cWelcomeIcon> m_lastIcons;
         private bool m_reset;
