@@ -428,6 +428,12 @@ namespace talvaRel.Tests
             var all = new ListBuilder().GetAllEnumerations(true);
             Assert.Equal(all.Count, all.Select(i => i.ListName + "|" + i.Name).Distinct().Count());
             Assert.Contains(all, i => i.ListName == "timeframe" && i.Name == "PERIOD_H1");
+
+            // with no enumeration of that name and no system open, there is nothing to offer
+            var open = Globals.Active.SelectedSystem;
+            Globals.Active.SelectedSystem = null;
+            try { Assert.Empty(new ListBuilder().GetParameterEnumeration("", "nosuch", "nosuch", "double")); }
+            finally { Globals.Active.SelectedSystem = open; }
         }
     }
 }

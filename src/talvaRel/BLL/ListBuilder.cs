@@ -458,9 +458,8 @@ namespace talvaRel.BLL {
             }
 
             // Variables of the requested data type in the selected system are offered only when no
-            // enumeration matched. This path reads SelectedSystem.Name without the null check used
-            // in GetParameterAutoComplete.
-            if (values.Count == 0) {
+            // enumeration matched and a system is selected.
+            if (values.Count == 0 && Globals.Active.SelectedSystem != null) {
                 using (PlatformDAL<Variable> dal = new PlatformDAL<Variable>())
                 {
                     var sysname = Globals.Active.SelectedSystem.Name;
