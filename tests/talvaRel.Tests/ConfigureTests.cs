@@ -435,5 +435,14 @@ namespace talvaRel.Tests
             try { Assert.Empty(new ListBuilder().GetParameterEnumeration("", "nosuch", "nosuch", "double")); }
             finally { Globals.Active.SelectedSystem = open; }
         }
+
+        [Fact]
+        public void ASystemsCopyOfAnElementTakesItsNameValuePairsAlong()
+        {
+            var copy = new dtoVariable();
+            copy.AddNvp("locked", "true");
+            copy.SaveAsToSystem(new dtoFunction { Name = "copysys" }, "treeview-variable", Globals.TreeviewMenuNames.VariableMenu, 4);
+            Assert.Equal(copy.ElementGuid, copy.NVPs.Single().ElementGuid);
+        }
     }
 }

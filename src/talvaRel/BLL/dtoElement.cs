@@ -237,6 +237,7 @@ namespace talvaRel.BLL
             ElementGuid = guid;
             Tag.ElementGuid = guid;
             Offset.ElementGuid = guid;
+            NVPs.All(e => { e.ElementGuid = guid; return true; });
             // All stops at the first false, so the lambda returns true to make sure every item is
             // visited.
             Dependencies.All(e => { e.ElementGuid = guid; return true; });
