@@ -444,5 +444,16 @@ namespace talvaRel.Tests
             copy.SaveAsToSystem(new dtoFunction { Name = "copysys" }, "treeview-variable", Globals.TreeviewMenuNames.VariableMenu, 4);
             Assert.Equal(copy.ElementGuid, copy.NVPs.Single().ElementGuid);
         }
+
+        [Fact]
+        public void ValueEqualRecordsAreOneEntryOfAHashSet()
+        {
+            Assert.Single(new HashSet<dtoElement> { new dtoElement(), new dtoElement() });
+            Assert.Single(new HashSet<dtoNVP> { new dtoNVP { Name = "n", Value = "v" }, new dtoNVP { Name = "n", Value = "v" } });
+            Assert.Single(new HashSet<dtoOffset> { new dtoOffset { OffsetValue = "5" }, new dtoOffset { OffsetValue = "5" } });
+            Assert.Single(new HashSet<dtoCondition> { new dtoCondition { LeftOperand = "x" }, new dtoCondition { LeftOperand = "x" } });
+            Assert.Single(new HashSet<dtoDependency> { new dtoDependency { Name = "d" }, new dtoDependency { Name = "d" } });
+            Assert.Single(new HashSet<dtoManager> { new dtoManager { ManagerTypeType = "input" }, new dtoManager { ManagerTypeType = "input" } });
+        }
     }
 }

@@ -174,7 +174,7 @@ namespace talvaRel.BLL
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unchecked((Name ?? "").GetHashCode() * 31 + (Value ?? "").GetHashCode());
         }
 
         public static bool operator ==(dtoNVP a, dtoNVP b)
@@ -256,7 +256,7 @@ namespace talvaRel.BLL
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (OffsetValue ?? "").GetHashCode();
         }
 
         public static bool operator ==(dtoOffset a, dtoOffset b)

@@ -87,9 +87,9 @@ namespace talvaRel.BLL
         public bool Equals(dtoCondition p) { return this.Equals((object)p); }
 
         /// <summary>
-        /// Reference-based hash, which matches the reference-based equality above.
+        /// Built from compared fields, so equal conditions give equal hashes.
         /// </summary>
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public override int GetHashCode() { return unchecked((LeftOperand ?? "").GetHashCode() * 31 + ConditionOrder); }
 
         /// <summary>
         /// object.Equals handles nulls and then calls the override, so == is also identity for

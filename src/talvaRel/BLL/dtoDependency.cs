@@ -72,7 +72,7 @@ namespace talvaRel.BLL
         /// </summary>
         public bool Equals(dtoDependency p) { return this.Equals((object)p); }
 
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public override int GetHashCode() { return (DependencyGuid ?? "").GetHashCode(); }
 
         public static bool operator ==(dtoDependency a, dtoDependency b) { return object.Equals(a, b); }
 

@@ -435,7 +435,7 @@ namespace talvaRel.BLL
 
 			public override int GetHashCode()
 			{
-				return base.GetHashCode();
+				return unchecked((Name ?? "").GetHashCode() * 31 + (Type ?? "").GetHashCode());
 			}
 
 			/// <summary>

@@ -64,7 +64,7 @@ namespace talvaRel.BLL
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (ManagerTypeType ?? "").GetHashCode();
         }
 
         public static bool operator ==(dtoManager a, dtoManager b)
