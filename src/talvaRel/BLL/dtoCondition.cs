@@ -92,8 +92,8 @@ namespace talvaRel.BLL
         public override int GetHashCode() { return unchecked((LeftOperand ?? "").GetHashCode() * 31 + ConditionOrder); }
 
         /// <summary>
-        /// object.Equals handles nulls and then calls the override, so == is also identity for
-        /// non-null operands.
+        /// object.Equals handles nulls and then calls the override, so == is the same value
+        /// comparison for non-null operands.
         /// </summary>
         public static bool operator ==(dtoCondition a, dtoCondition b) { return object.Equals(a, b); }
 
